@@ -8,6 +8,7 @@ using System.Text;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
 using SELRARIA;
+using SELRARIA.Utility;
 using System.Threading;
 using System.Data;
 using System.Globalization;
