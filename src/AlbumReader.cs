@@ -251,7 +251,7 @@ namespace AlbumMaker
 									}
 									if (strImageType.ToLower().IndexOf("png") > -1) {
 										this.imagestart += TAG_IMAGE_TYPE_PNG.Length;// Skip over end of TAG [0];
-										this.imagelength -= TAG_IMAGE_TYPE_JPG.Length;// Skip over end of TAG [0];
+										this.imagelength -= TAG_IMAGE_TYPE_PNG.Length;// Skip over end of TAG [0];
 										this.hasimage = true;
 										this.isjpgimage = false;
 									}

@@ -2536,11 +2536,11 @@ namespace AlbumMaker
 				strAutoFolder = Convert.ToString(Directory.GetParent(albumFile));
 				strAutoFolder = clean_folder(strAutoFolder);
 
-				string[] temp = strAutoFolder.Split(Convert.ToChar("\\"));
+				string[] temp = strAutoFolder.Split(Convert.ToChar("\\"), Path.DirectorySeparatorChar);
 				// The album name is the first track's parent folder name.
 				this.strAutoAlbum = temp[temp.Length - 1];
 
-				string[] strTrack = albumFile.Split(Convert.ToChar("\\"));
+				string[] strTrack = albumFile.Split(Convert.ToChar("\\"), Path.DirectorySeparatorChar);
 				this.strAutoArtist = strTrack[strTrack.Length - 1].Trim();
 				
 		            string strMyDelimiter = Delimiter.GetDelimiter(strAutoArtist);
@@ -2856,7 +2856,7 @@ namespace AlbumMaker
 				{
 					this.strunAutoFolder = folder;
 				}
-				string[] strTrack = this.strunreadPath.Split(Convert.ToChar("\\"));
+				string[] strTrack = this.strunreadPath.Split(Convert.ToChar("\\"), Path.DirectorySeparatorChar);
 				strunAutoArtist = strTrack[strTrack.Length - 1];
                 strunAutoArtist = TrimStringFromString.TrimFrom(strunAutoArtist, strPrefix, false);
 

@@ -2432,11 +2432,11 @@ namespace AlbumMaker
                 strAutoFolder = System.Convert.ToString(System.IO.Directory.GetParent(Item) );
                  strAutoFolder = this.Clean_Folder(strAutoFolder);
 				//make album
-                string[] arrPath = strAutoFolder.Split(System.Convert.ToChar("\\"));
+                string[] arrPath = strAutoFolder.Split(System.Convert.ToChar("\\"), Path.DirectorySeparatorChar);
                 strAutoAlbum = arrPath[arrPath.Length - 1];
 
                 //make artist
-				string[] strArtist = Item.Split(System.Convert.ToChar("\\"));
+				string[] strArtist = Item.Split(System.Convert.ToChar("\\"), Path.DirectorySeparatorChar);
                 strAutoArtist = strArtist[strArtist.Length -1].Trim();
 				// The artist is the file name up to the first delimiter. Assuming " - " is the
 				// delimiter, "Abba - Song.mp3" gives "Abba".
@@ -2724,7 +2724,7 @@ namespace AlbumMaker
                 if (strunAutoFolder == "") { strunAutoFolder = strSource; }
 
                
-                string[] arrSource = this.strunreadPath.Split(System.Convert.ToChar(@"\"));
+                string[] arrSource = this.strunreadPath.Split(System.Convert.ToChar(@"\"), Path.DirectorySeparatorChar);
 
                 strunAutoArtist = arrSource[arrSource.Length - 1];
                 strunAutoArtist = TrimStringFromString.TrimFrom(strunAutoArtist, miosettings.strPrefixCALTEVIA, false);

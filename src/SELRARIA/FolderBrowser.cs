@@ -75,8 +75,9 @@ namespace SELRARIA
 				string[] strsplit;
 
 				// set the delimiter to be examined.
-				char[] separator = new char[1];
+				char[] separator = new char[2];
 				separator[0] = Convert.ToChar("\\");
+				separator[1] = System.IO.Path.DirectorySeparatorChar;
 
 				// Splits the folder path name..
 				strsplit = strtext.Split(separator);
