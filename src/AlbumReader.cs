@@ -595,7 +595,7 @@ namespace AlbumMaker
 						MessageBox.Show("Unable to create path:" + '\n' + str_dest + '\n' + "please enter a legal path that is not read-only and try again", "Path Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
 						return strFileNames;
 					}
-					str_dest_path = str_dest + "\\" + strFileNames[iCount];
+					str_dest_path = Path.Combine(str_dest, strFileNames[iCount]);
 					if (bextract && !IsInsideFolder(str_dest, str_dest_path))
 					{
 						bextract = false;

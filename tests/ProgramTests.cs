@@ -31,7 +31,7 @@ public class ProgramTests
         string waterloo, queen;
         string gold = Gold(out waterloo, out queen);
 
-        Assert.Equal(0, TestFiles.Run(project, program, gold));
+        Assert.Equal(0, TestFiles.Run(TestFiles.TempDir(), project, program, gold));
 
         byte[] album = File.ReadAllBytes(Path.Combine(gold, "(audio) Abba - Gold_TaltaLor.mp3"));
         Assert.Equal("ID3", Encoding.ASCII.GetString(album, 0, 3));
@@ -49,9 +49,10 @@ public class ProgramTests
         string gold = Gold(out waterloo, out queen);
         string album = Path.Combine(gold, "(audio) Abba - Gold_TaltaLor.mp3");
         TestFiles.Album(album, Encoding.ASCII.GetBytes("TIT2\0\0\0\u0005\0\0\0Gold"), waterloo, queen);
-        string output = Path.Combine(TestFiles.TempDir(), "out");
+        string work = TestFiles.TempDir();
+        string output = Path.Combine(work, "out");
 
-        Assert.Equal(0, TestFiles.Run(project, program, "-script", "-input=" + album, "-output=" + output));
+        Assert.Equal(0, TestFiles.Run(work, project, program, "-script", "-input=" + album, "-output=out"));
 
         Assert.Equal(File.ReadAllBytes(waterloo), File.ReadAllBytes(Path.Combine(output, "Abba - Waterloo.mp3")));
         Assert.Equal(File.ReadAllBytes(queen), File.ReadAllBytes(Path.Combine(output, "Abba - Dancing Queen.mp3")));

@@ -91,9 +91,9 @@ static class TestFiles
 
     /// <summary>
     /// Runs a built program (project folder and assembly name) as a user would: under Mono with
-    /// MONO_IOMAP=all, on this process's display, with its own APPDATA and working folder.
+    /// MONO_IOMAP=all, on this process's display, in the folder work, which is also its APPDATA.
     /// </summary>
-    public static int Run(string project, string program, params string[] args)
+    public static int Run(string work, string project, string program, params string[] args)
     {
         string testDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
         string root = testDir;
@@ -103,7 +103,6 @@ static class TestFiles
         }
         string configuration = Path.GetFileName(Path.GetDirectoryName(testDir));
         string exe = Path.Combine(root, project, "bin", configuration, "net48", program + ".exe");
-        string work = TempDir();
 
         ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" \"" + string.Join("\" \"", args) + "\"");
         start.UseShellExecute = false;
