@@ -1104,6 +1104,7 @@ namespace AlbumMaker
 			// 
 			// Form1
 			// 
+			this.AutoScale = false;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.BackColor = System.Drawing.SystemColors.Control;
 			this.ClientSize = new System.Drawing.Size(547, 558);
