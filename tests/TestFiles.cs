@@ -110,7 +110,7 @@ static class TestFiles
         start.EnvironmentVariables["MONO_IOMAP"] = "all";
         start.EnvironmentVariables["APPDATA"] = work;
         Process process = Process.Start(start);
-        if (!process.WaitForExit(120000))
+        if (!process.WaitForExit(60000))
         {
             process.Kill();
             throw new TimeoutException(program + " did not exit; a message box may be open");
