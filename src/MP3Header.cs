@@ -41,14 +41,14 @@ namespace AlbumMaker
                 int iAudioStart = ID3v2Length.getID3v2Length(fs);
                 fs.Seek(iAudioStart, SeekOrigin.Begin);
                 byte[] header = new byte[4];
-                int iRead = 0;
                 int iNext;
                 while ((iNext = fs.ReadByte()) != -1)
                 {
                     Array.Copy(header, 1, header, 0, 3);
                     header[3] = (byte)iNext;
-                    iRead++;
-                    if (iRead >= 4 && ReadHeader(header))
+                    // Until four bytes are read, header[0] is still the 0 it started as, which no
+                    // header has.
+                    if (ReadHeader(header))
                     {
                         byte[] frame = new byte[intFrameLength];
                         Array.Copy(header, frame, 4);
