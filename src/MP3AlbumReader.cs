@@ -2811,6 +2811,7 @@ namespace AlbumMaker
             strAlbumCoverPack = string.Empty;
             strAlbumCoverPackBack = string.Empty;
             pictureBoxCoverPack.Image = null;
+            pictureBoxCoverPackBack.Image = null;
             txtAutoAlbum.Text = null;
             txtAutoArtist.Text = null;
             txtDest.Text = null;
