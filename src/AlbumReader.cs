@@ -471,13 +471,14 @@ namespace AlbumMaker
 
 				// iPos defines the number of bytes to retrives.
 				chrFileBuffer = new char[iPos];
-				chrFileBuffer = binread.ReadChars(iPos);
+				// Each entry is 501 bytes of UTF-8, padded with spaces.
+				chrFileBuffer = Encoding.UTF8.GetChars(binread.ReadBytes(iPos));
 
 
 				strFileDetailsBinary = "";
 
 				// loop to write the number of bytes indicated in the position variable.
-				for (iX = 0; iX < byHead.Length; ++iX)
+				for (iX = 0; iX < chrFileBuffer.Length; ++iX)
 				{
 					strFileDetailsBinary = strFileDetailsBinary + chrFileBuffer[iX];
 				}
@@ -593,6 +594,8 @@ namespace AlbumMaker
 					catch (Exception)
 					{
 						MessageBox.Show("Unable to create path:" + '\n' + str_dest + '\n' + "please enter a legal path that is not read-only and try again", "Path Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+						str.Close();
+						binread.Close();
 						return strFileNames;
 					}
 					str_dest_path = Path.Combine(str_dest, strFileNames[iCount]);
@@ -604,7 +607,7 @@ namespace AlbumMaker
 					BinaryWriter bw = null;
 					if (bextract)
 					{
-						fs = new FileStream(str_dest_path, FileMode.OpenOrCreate, FileAccess.Write);
+						fs = new FileStream(str_dest_path, FileMode.Create, FileAccess.Write);
 						bw = new BinaryWriter(fs);
 					}
 

@@ -97,7 +97,8 @@ namespace AlbumMaker
             try
             {
                 // This checks settingsfilename relative to the working directory, not the APPDATA
-                // path, and seeds a default file there.
+                // path, and seeds a default file there. A folder that can't be written keeps no seed
+                // and the stored file is still read below.
                 if (!File.Exists(settingsfilename))
                 {
 
@@ -107,7 +108,13 @@ namespace AlbumMaker
                     settings.general.AddgeneralRow(settingsRow);
 
 
-                    settings.WriteXml(settingsfilename);
+                    try
+                    {
+                        settings.WriteXml(settingsfilename);
+                    }
+                    catch
+                    {
+                    }
                 }
 
 
@@ -125,7 +132,9 @@ namespace AlbumMaker
                 }
 
                 // CheckPaths must run first. With an empty settingsfilepath this throws and the
-                // empty catch keeps the defaults.
+                // empty catch keeps the defaults. The seed row is dropped first, so that row 0 is
+                // the stored one.
+                settings.general.Clear();
                 settings.ReadXml(settingsfilepath, System.Data.XmlReadMode.Auto);
 
 

@@ -1173,10 +1173,10 @@ namespace AlbumMaker
             }
         }
         /// <summary>
-        /// Makes sure a default settings file exists in the working directory, copies it to the
-        /// APPDATA location on first run, then loads the prefix and suffix from there. Any failure
-        /// keeps the built-in values. Without APPDATA, settingspath stays empty and the read fails
-        /// into the catch.
+        /// Makes sure a default settings file exists in the working directory where it can be
+        /// written, copies it to the APPDATA location on first run, then loads the prefix and suffix
+        /// from there. Any failure keeps the built-in values. Without APPDATA, settingspath stays
+        /// empty and the read fails into the catch.
         /// </summary>
         private void GetSettings()
         {
@@ -1188,7 +1188,11 @@ namespace AlbumMaker
                     row.prefix = strPrefix;
                     row.suffix = strSuffix;
                     settings.general.AddgeneralRow(row);
-                    settings.WriteXml(settingsfile);
+                    try
+                    {
+                        settings.WriteXml(settingsfile);
+                    }
+                    catch {}
                 }
                 if (!File.Exists(settingspath))
                 {
@@ -1202,6 +1206,8 @@ namespace AlbumMaker
                         }
                     }
                 }
+                // The seed row is dropped first, so that row 0 is the stored one.
+                settings.general.Clear();
                 settings.ReadXml(settingspath, System.Data.XmlReadMode.IgnoreSchema);
                 if (settings.general[0].prefix != null)
                 {
@@ -1383,13 +1389,12 @@ namespace AlbumMaker
             ArrayList arrInputs = _arrInputs;
             bool bFolderOption = false;
             bool bFileOption = false;
-            // Every pass reads arrInputs[0], so the first input alone decides whether all inputs
-            // are handled as files or as folders.
+            // Inputs are all files or all folders; a mix of the two exits without packing.
             for (int q = 0; q < arrInputs.Count; q++)
             {
-                string strInput = arrInputs[0].ToString();
-                bFolderOption = Directory.Exists(strInput);
-                bFileOption = File.Exists(strInput);
+                string strInput = arrInputs[q].ToString();
+                bFolderOption = bFolderOption || Directory.Exists(strInput);
+                bFileOption = bFileOption || File.Exists(strInput);
             }
             if (bFileOption)
             {
@@ -1748,7 +1753,8 @@ namespace AlbumMaker
             {
                 chrTagBuffer[i] = Convert.ToChar(strTag.Substring(i, 1));
             }
-            UTF8Encoding encoder = new UTF8Encoding();
+            // ISO-8859-1, as the frame's encoding byte 0 declares.
+            Encoding encoder = Encoding.GetEncoding("ISO-8859-1");
             int howManyBytesTag = encoder.GetByteCount(strTag);
             int howManyBytesThis = howManyBytesTag + tagpad;
             byteTagBuffer = new byte[TAG_LENGTH + tagpad];
@@ -1770,12 +1776,12 @@ namespace AlbumMaker
         }
 
         /// <summary>
-        /// Returns the text bytes with no terminator: UTF-8, or the ANSI code page when
+        /// Returns the text bytes with no terminator: ISO-8859-1, or the ANSI code page when
         /// useASCIITags is set. This must agree with the count tag_writer used for the same string.
         /// </summary>
         private byte[] tag_writer_text(string strTag)
         {
-            UTF8Encoding encoder = new UTF8Encoding();
+            Encoding encoder = Encoding.GetEncoding("ISO-8859-1");
             int howManyBytesThis = encoder.GetByteCount(strTag);
             if (useASCIITags)
             {
@@ -1908,6 +1914,10 @@ namespace AlbumMaker
 			int iByteChunk = Form1.iByteChunk;
 			FileStream fs = new FileStream(writeFile, FileMode.Create, FileAccess.Write);
 			BinaryWriter bw = new BinaryWriter(fs);
+            // A failure below, such as a track that was moved or deleted, ends the pack as Abort
+            // does: the partial album is closed and deleted and the window is given back.
+            try
+            {
 
             byteFileBuffer = new byte[TAG_LENGTH];
             byteFileBuffer[0] = Convert.ToByte(Convert.ToChar("I"));		// Start ID3 tag at byte 0
@@ -1986,16 +1996,18 @@ namespace AlbumMaker
             byteFileBuffer = null;
 
 			// Write ABLW junk to allow winamp to read the file.
+            if (byteBlankFrame == null)
+            {
+                throw new InvalidDataException("The first track has no MP3 frame header that can be read.");
+            }
 			int iLengthBlank = iBlankRepeat * byteBlankFrame.Length;
 			int iByteCounter = 0;
 			byteFileBuffer = new byte[iLengthBlank];
 
             // byteBlankFrame is set only by update_Auto from the first track's header. It is null
-            // before that, or when that header can't be read, and the length read above then
-            // throws. Without a VBR frame this block holds ten copies of the blank frame. With
-            // one, it holds the VBR frame followed by eight blank frames. The buffer is still
-            // sized for ten blank frames, so the VBR frame must be no longer than two of them. Any
-            // shortfall is written out as zero bytes.
+            // before that, or when that header can't be read, and the pack then stops above.
+            // Without a VBR frame this block holds ten copies of the blank frame. With one, it
+            // holds the VBR frame, which is as long as a blank frame, followed by nine blank frames.
             if (byteVBRBlankFrame == null)
             {
                 for (int j = 0; j < 10; j++)
@@ -2014,7 +2026,7 @@ namespace AlbumMaker
                     byteFileBuffer[iByteCounter] = byteVBRBlankFrame[i];
                     iByteCounter++;
                 }
-                for (int j = 1; j < 9; j++)
+                for (int j = 1; j < 10; j++)
                 {
                     for (int i = 0; i < byteBlankFrame.Length; i++)
                     {
@@ -2080,9 +2092,9 @@ namespace AlbumMaker
 					char y = Convert.ToChar(strInput.Substring(j, 1));
 					chrFileBuffer[j] = y;
 				}
-				// BinaryWriter encodes chars as UTF-8 by default, so an entry takes 501 bytes only
-				// when every character is ASCII.
-				bw.Write(chrFileBuffer);
+				// The offsets count 501 bytes per entry, so the entry is written as its first 501
+				// bytes of UTF-8: the text, then the space padding.
+				bw.Write(Encoding.UTF8.GetBytes(chrFileBuffer), 0, iFileNameSpace);
 				byteFileBuffer = null;
 				fi = null;
 			}
@@ -2164,6 +2176,14 @@ namespace AlbumMaker
 				fsRead = null;
 				binReader = null;
 			}
+			}
+            catch (Exception ePack)
+            {
+                MessageBox.Show(this, "Unable to pack the album:\n" + ePack.Message, "Pack Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                fs.Close();
+                File.Delete(writeFile);
+                this.bAbort = true;
+            }
 			bw.Close();
 			fs.Close();
 			bw = null;
@@ -2173,7 +2193,7 @@ namespace AlbumMaker
 			// deleted is reported, and the rest are still deleted.
 			if (this.bDeleteSource && !this.bAbort)
 			{
-				for (i2 = 0; i2 < this.albSourceTracks.Tracks.Count; i2++)
+				for (int i2 = 0; i2 < this.albSourceTracks.Tracks.Count; i2++)
 				{
 					string albumFile = this.albSourceTracks.Tracks[i2].TrackFullName;
 					try
@@ -2844,8 +2864,8 @@ namespace AlbumMaker
         }
  
 		/// <summary>
-		/// strunAutoFolder is filled only when empty, so a folder chosen earlier stays for later
-		/// albums until Clear.
+		/// strunAutoFolder is filled only when empty or cleared, so a folder chosen earlier stays for
+		/// later albums until Clear.
 		/// </summary>
 		private void Generate_UnPack_Titles(string[] astrFileNames)
 		{
@@ -2853,7 +2873,7 @@ namespace AlbumMaker
 			{
 				string folder = Convert.ToString(Directory.GetParent(this.strunreadPath));
 				folder = clean_folder(folder);
-				if (this.strunAutoFolder == "")
+				if (string.IsNullOrEmpty(this.strunAutoFolder))
 				{
 					this.strunAutoFolder = folder;
 				}
@@ -2914,8 +2934,7 @@ namespace AlbumMaker
 				this.txtunAutoArtist.Text = strunAutoArtist;
 				this.txtunAutoAlbum.Text = strunAutoAlbum;
 				txtunAutoFolder.Text = strunAutoFolder;
-				strunAutoOut = strunAutoFolder + "\\" + strunAutoAlbum;
-				txtunAutoOut.Text = strunAutoOut;
+				update_unAutoArtist();
 			}
 		}
 
@@ -3068,8 +3087,7 @@ namespace AlbumMaker
 		private void txtunAutoFolder_TextChanged(object sender, System.EventArgs e)
 		{
 			strunAutoFolder = txtunAutoFolder.Text;
-			strunAutoOut = strunAutoFolder + "\\" + strunAutoAlbum;
-			txtunAutoOut.Text = strunAutoOut;
+			update_unAutoArtist();
             this.txtunAutoFolder.SelectionStart = this.txtunAutoFolder.Text.Length;
  		}
 
@@ -3109,8 +3127,7 @@ namespace AlbumMaker
 		{
 			strunAutoAlbum = txtunAutoAlbum.Text;
             Set_Out_Delimit(strunAutoAlbum);
-			strunAutoOut = strunAutoFolder + "\\" + strunAutoAlbum;
-			txtunAutoOut.Text = strunAutoOut;
+			update_unAutoArtist();
 		}
 
 		private void txtAutoArtist_TextChanged(object sender, System.EventArgs e)
@@ -3370,7 +3387,8 @@ namespace AlbumMaker
             SetPictureBox(strAlbumCoverPack, pictureBoxCoverPack, this.panelCoverPack);
         }
         /// <summary>
-        /// Load errors only go to the console, and the picture stays as it was.
+        /// The picture is decoded into a bitmap of its own, so that the file can be closed. Load
+        /// errors only go to the console, and the picture stays as it was.
         /// </summary>
         private void SetPictureBox(string filename, PictureBox p, Control parent)
         {
@@ -3382,10 +3400,17 @@ namespace AlbumMaker
                     try
                     {
                         FileStream fsImage = new FileStream(filename, FileMode.Open, FileAccess.Read);
-                        Image imageFile = Image.FromStream(fsImage);
+                        Image imageFile;
+                        try
+                        {
+                            using (Image decoded = Image.FromStream(fsImage)) { imageFile = new Bitmap(decoded); }
+                        }
+                        finally
+                        {
+                            fsImage.Close();
+                        }
                         p = PictureBoxSizer.SetDimensions(imageFile, p, parent);
                         p.Image = imageFile;
-                        fsImage.Close();
                     }
                     catch (Exception e)
                     {

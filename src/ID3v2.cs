@@ -69,7 +69,7 @@ namespace AlbumMaker
 				B[i]=Convert.ToByte(T[i]);
 			}
 			// search file for tag
-			for (int i=0;i<byteFileBuffer.Length-B.Length;i++)
+			for (int i=0;i<=byteFileBuffer.Length-B.Length;i++)
 			{
 				if(byteFileBuffer[i]==B[0])
 				{

@@ -77,19 +77,23 @@ namespace AlbumMaker
 
 
             FileStream filestream = new FileStream(strAlbumCoverPack, FileMode.Open, FileAccess.Read);
-            BinaryReader br = new BinaryReader(filestream);
-            byte[] bImageBytes = new byte[intImageBytes];
-            // ReadBytes may return fewer bytes than asked if the file shrank, and the copy loop
-            // below would then index past its end.
-            bImageBytes = br.ReadBytes(Convert.ToInt32(intImageBytes));
-
-            for (int i = 0; i < intImageBytes; i++)
+            try
             {
-                tag_writer_Image[i + TAG_LENGTH + TAG_IMAGE_MIMETYPE_PAD + strMIMEType.Length + TAG_IMAGE_DESCRIPTION_PAD + TAG_IMAGE_PICTURETYPE_LEN + TAG_IMAGE_HEAD_PAD] = bImageBytes[i];
+                BinaryReader br = new BinaryReader(filestream);
+                byte[] bImageBytes = new byte[intImageBytes];
+                // ReadBytes may return fewer bytes than asked if the file shrank, and the copy loop
+                // below would then index past its end.
+                bImageBytes = br.ReadBytes(Convert.ToInt32(intImageBytes));
+
+                for (int i = 0; i < intImageBytes; i++)
+                {
+                    tag_writer_Image[i + TAG_LENGTH + TAG_IMAGE_MIMETYPE_PAD + strMIMEType.Length + TAG_IMAGE_DESCRIPTION_PAD + TAG_IMAGE_PICTURETYPE_LEN + TAG_IMAGE_HEAD_PAD] = bImageBytes[i];
+                }
             }
-
-
-            filestream.Close();
+            finally
+            {
+                filestream.Close();
+            }
 
             return tag_writer_Image;
         }
@@ -106,7 +110,8 @@ namespace AlbumMaker
             {
                 inchar[i] = Convert.ToChar(strTag.Substring(i, 1));
             }
-            UTF8Encoding encoding = new UTF8Encoding();
+            // ISO-8859-1, as the frame's encoding byte 0 declares.
+            Encoding encoding = Encoding.GetEncoding("ISO-8859-1");
             encoding.GetByteCount(strTag);
             byte[] tag_Title = new byte[TAG_LENGTH + tagpad];
 
@@ -147,7 +152,7 @@ namespace AlbumMaker
         /// </summary>
         public static byte[] tag_writer_text(string strTag, bool useASCIITags)
         {
-            UTF8Encoding encoding = new UTF8Encoding();
+            Encoding encoding = Encoding.GetEncoding("ISO-8859-1");
             int intsizeoftag = encoding.GetByteCount(strTag);
 
             if (useASCIITags)

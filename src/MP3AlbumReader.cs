@@ -1350,8 +1350,7 @@ namespace AlbumMaker
 
 
         /// <summary>
-        /// Only arrInput[0] is tested on every pass, so the first input alone decides whether all
-        /// inputs are treated as files or folders.
+        /// Inputs are all files or all folders; a mix of the two exits without packing.
         /// </summary>
         private void handle_Non_Scripting(System.Collections.ArrayList _arrInputs)
         {
@@ -1362,9 +1361,9 @@ namespace AlbumMaker
             //check for mix of inputs
             for (int iI = 0; iI < arrInput.Count; iI++)
             {
-                string Input = arrInput[0].ToString();
-                IsDir = Directory.Exists(Input);
-                IsFile = File.Exists(Input);
+                string Input = arrInput[iI].ToString();
+                IsDir = IsDir || Directory.Exists(Input);
+                IsFile = IsFile || File.Exists(Input);
                 
             }
 
@@ -1759,6 +1758,10 @@ namespace AlbumMaker
           
             FileStream strmOutput = new FileStream(filePath, FileMode.Create, FileAccess.Write);
 			BinaryWriter binWriter = new BinaryWriter(strmOutput);
+            // A failure below, such as a track that was moved or deleted, ends the pack as Abort
+            // does: the partial album is closed and deleted and the window is given back.
+            try
+            {
 			byteFileBuffer = new byte[10];
 			//Write ID3 version tag to begining of file
 			byteFileBuffer[0] = System.Convert.ToByte(System.Convert.ToChar("I"));
@@ -1854,6 +1857,8 @@ namespace AlbumMaker
             
             
 			// insert the 10 empty mp3 blank frames
+            if (byteBlankFrame == null)
+            { throw new InvalidDataException("The first track has no MP3 frame header that can be read."); }
             int iLength = iBlankRepeat * byteBlankFrame.Length;
 			int iA = 0, iB = 0;
 			byteFileBuffer = new byte[iLength];
@@ -1877,14 +1882,14 @@ namespace AlbumMaker
             }
             else
             {
-                // The VBR frame goes first. The loop after it runs from 1 to iBlankRepeat - 2, so
-                // with iBlankRepeat = 10 it adds eight plain blank frames.
+                // The VBR frame goes first. The loop after it runs from 1 to iBlankRepeat - 1, so
+                // with iBlankRepeat = 10 it adds nine plain blank frames.
                 for (int iI = 0; iI < byteVBRBlankFrame.Length; iI++)
                 {
                     byteFileBuffer[iA] = byteVBRBlankFrame[iI];
                     iA++;
                 }
-                for (int iI = 1; iI < iBlankRepeat - 1; iI++)
+                for (int iI = 1; iI < iBlankRepeat; iI++)
                 {
                     for (int j = 0; j < byteBlankFrame.Length; j++)
                     {
@@ -1963,10 +1968,9 @@ namespace AlbumMaker
                     chrFileBuffer[iIndex] = chrIndex;
                 }
                 
-                // The char array goes through the BinaryWriter's text encoding. The offsets above
-                // count 501 bytes per entry, so they hold only while every character encodes to a
-                // single byte.
-                binWriter.Write(chrFileBuffer);
+                // The offsets above count 501 bytes per entry, so the entry is written as its first
+                // 501 bytes of UTF-8: the text, then the space padding.
+                binWriter.Write(System.Text.Encoding.UTF8.GetBytes(chrFileBuffer), 0, iFileNameSpace);
                 byteFileBuffer = null;
                 
                 finInfo = null;
@@ -2060,6 +2064,14 @@ namespace AlbumMaker
                 
                 
 			}
+			}
+            catch (Exception ePack)
+            {
+                MessageBox.Show(this, "Unable to pack the album:\n" + ePack.Message, "Pack Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                strmOutput.Close();
+                System.IO.File.Delete(filePath);
+                this.bAbort = true;
+            }
 			binWriter.Close();
             strmOutput.Close();
 			binWriter = null;
@@ -2721,7 +2733,7 @@ namespace AlbumMaker
                 strSource = Clean_Folder(strSource);
                 
                 // The source folder is used only when no destination has been chosen yet.
-                if (strunAutoFolder == "") { strunAutoFolder = strSource; }
+                if (string.IsNullOrEmpty(strunAutoFolder)) { strunAutoFolder = strSource; }
 
                
                 string[] arrSource = this.strunreadPath.Split(System.Convert.ToChar(@"\"), Path.DirectorySeparatorChar);
@@ -2777,8 +2789,7 @@ namespace AlbumMaker
                 txtunAutoArtist.Text = strunAutoArtist;
                 txtunAutoAlbum.Text = strunAutoAlbum;
                 txtunAutoFolder.Text = strunAutoFolder;
-                strunAutoOut = strunAutoFolder + "\\" + strunAutoAlbum;
-                txtunAutoOut.Text = strunAutoOut;
+                Update_UnAutoArtist();
 
             }
         }
@@ -2950,8 +2961,7 @@ namespace AlbumMaker
         private void txtunAutoFolder_TextChanged(object sender, System.EventArgs e)
         {
             strunAutoFolder = txtunAutoFolder.Text;
-            strunAutoOut = strunAutoFolder + "\\" + strunAutoAlbum;
-            txtunAutoOut.Text = strunAutoOut;
+            Update_UnAutoArtist();
             txtunAutoFolder.SelectionStart = txtunAutoFolder.Text.Length;
         }
         private void txtunAutoArtist_TextChanged(object sender, System.EventArgs e)
@@ -2980,10 +2990,7 @@ namespace AlbumMaker
         {
             strunAutoAlbum = txtunAutoAlbum.Text;
             Set_Out_Delimit(strunAutoAlbum);
-            // The artist is ignored here, so editing the album name resets the output to
-            // folder\album until the artist is edited again.
-            strunAutoOut = strunAutoFolder + "\\" + strunAutoAlbum;
-            txtunAutoOut.Text = strunAutoOut;
+            Update_UnAutoArtist();
         }
 
         private void txtAutoArtist_TextChanged(object sender, System.EventArgs e)
@@ -3221,18 +3228,25 @@ namespace AlbumMaker
 
 					try
 					{
-						// Open a Stream and decode the image
+						// Open a Stream and decode the image into a bitmap of its own, so that the
+						// stream can be closed. Decode errors are written to the console and leave
+						// the previous picture in place.
 						FileStream stream = new FileStream(filename, FileMode.Open, FileAccess.Read);
-						// The stream is closed only after the image is assigned. Decode errors are
-						// written to the console and leave the previous picture in place.
-						System.Drawing.Image image = Image.FromStream(stream);
+						System.Drawing.Image image;
+						try
+						{
+							using (Image decoded = Image.FromStream(stream)) { image = new Bitmap(decoded); }
+						}
+						finally
+						{
+							stream.Close();
+						}
 
 						// set the pictureBox dimensions depending on
 						// image size compared to maximum box size
 						p = PictureBoxSizer.SetDimensions(image, p, parent);
 
 						p.Image = image;
-						stream.Close();
 					}
 					catch (Exception eImage)
 					{

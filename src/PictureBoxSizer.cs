@@ -21,7 +21,7 @@ namespace AlbumMaker
 
 			try
 			{
-				// Width over height; only values above 1.0 take the fit-to-width branch.
+				// Width over height; values above the parent's take the fit-to-width branch.
 				float aspect = (float)image.Size.Width / (float)image.Size.Height;
 				// get control dims
 				Rectangle r = GetRectangleFromControl(p);
@@ -52,13 +52,13 @@ namespace AlbumMaker
 		}
 
 		/// <summary>
-		/// Fills the parent's width when the image is wider than tall, otherwise its height (square
-		/// images included), then centres the other axis. Example: aspect 2.0 in a 400x300 parent
-		/// gives 400x200 at X 0, Y 50.
+		/// Fills the parent's width when the image is proportionally wider than the parent, otherwise
+		/// its height (equal proportions included), then centres the other axis. Example: aspect 2.0
+		/// in a 400x300 parent gives 400x200 at X 0, Y 50; in a 400x100 parent, 200x100 at X 100, Y 0.
 		/// </summary>
 		public static Rectangle GetImageRectangle(Rectangle r,Size parentsize,float aspectratio)
 		{
-			if(aspectratio > 1.0)
+			if(aspectratio > (float)parentsize.Width / (float)parentsize.Height)
 			{
 				r.Width = parentsize.Width;
 				r.X = 0;

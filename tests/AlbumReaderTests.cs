@@ -23,4 +23,25 @@ public class AlbumReaderTests
         Assert.Equal(new[] { "Abba - Waterloo.mp3" }, tracks);
         Assert.Equal(File.ReadAllBytes(picture), File.ReadAllBytes(Path.Combine(output, art)));
     }
+
+    [Fact]
+    public void UnpackWritesEachTrackWholeUnderItsAccentedName()
+    {
+        string dir = TestFiles.TempDir();
+        string joga = TestFiles.Track(dir, "Björk - Jóga.mp3", 10, 1);
+        string army = TestFiles.Track(dir, "Björk - Army of Me.mp3", 12, 2);
+        string album = Path.Combine(dir, "album.mp3");
+        TestFiles.Album(album, new byte[20], joga, army);
+        string output = Path.Combine(dir, "out");
+        Directory.CreateDirectory(output);
+        // an older, longer file of the same name is replaced, not written over
+        File.WriteAllBytes(Path.Combine(output, "Björk - Jóga.mp3"), new byte[20000]);
+        bool abort = false;
+
+        string[] tracks = new AlbumReader().read_Album(album, output, false, ref abort, false, null, null, null, null, false);
+
+        Assert.Equal(new[] { "Björk - Jóga.mp3", "Björk - Army of Me.mp3" }, tracks);
+        Assert.Equal(File.ReadAllBytes(joga), File.ReadAllBytes(Path.Combine(output, "Björk - Jóga.mp3")));
+        Assert.Equal(File.ReadAllBytes(army), File.ReadAllBytes(Path.Combine(output, "Björk - Army of Me.mp3")));
+    }
 }

@@ -58,7 +58,7 @@ static class TestFiles
 
     /// <summary>
     /// An album as the program lays it out: the tag, the marker bytes, ten blank frames, the track
-    /// count, one 501-character entry a track, then the tracks.
+    /// count, one entry of 501 bytes of UTF-8 a track, then the tracks.
     /// </summary>
     public static void Album(string path, byte[] tagFrames, params string[] tracks)
     {
@@ -68,7 +68,8 @@ static class TestFiles
         {
             byte[] bytes = File.ReadAllBytes(track);
             string size = (bytes.Length / 10000.0).ToString(System.Globalization.CultureInfo.InvariantCulture);
-            table.Append((size + "[][]0[][]" + Path.GetFileName(track)).PadRight(501));
+            string entry = size + "[][]0[][]" + Path.GetFileName(track);
+            table.Append(entry.PadRight(501 - Encoding.UTF8.GetByteCount(entry) + entry.Length));
             data.Write(bytes, 0, bytes.Length);
         }
         byte[] blanks = new byte[417 * 10];
@@ -76,7 +77,7 @@ static class TestFiles
         {
             Array.Copy(Header, 0, blanks, i, 4);
         }
-        File.WriteAllBytes(path, Join(Tag(tagFrames), new byte[] { 255, 0, 255, 0, 255 }, blanks, Encoding.ASCII.GetBytes(table.ToString()), data.ToArray()));
+        File.WriteAllBytes(path, Join(Tag(tagFrames), new byte[] { 255, 0, 255, 0, 255 }, blanks, Encoding.UTF8.GetBytes(table.ToString()), data.ToArray()));
     }
 
     public static byte[] Join(params byte[][] parts)

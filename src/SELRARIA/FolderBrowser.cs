@@ -25,6 +25,7 @@ namespace SELRARIA
 
 				// Create an instance of the dialog box.
 				fd = new OpenFileDialog();
+				bGotFolder = false;
 
 				// set the file dialog initial directory.
 				fd.InitialDirectory = _strInitial;
