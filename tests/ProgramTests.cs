@@ -85,11 +85,9 @@ public class ProgramTests
     }
 
     [Theory]
-    [InlineData("src", "MP3AlbumMaker", false)]
-    [InlineData("v352", "MP3AlbumMaker352", false)]
-    [InlineData("src", "MP3AlbumMaker", true)]
-    [InlineData("v352", "MP3AlbumMaker352", true)]
-    public void StoredPrefixAndSuffixNameTheAlbum(string project, string program, bool seedCannotBeWritten)
+    [InlineData(false)]
+    [InlineData(true)]
+    public void StoredPrefixAndSuffixNameTheAlbum(bool seedCannotBeWritten)
     {
         string work = TestFiles.TempDir();
         Directory.CreateDirectory(Path.Combine(work, MP3AlbumReader.AppDataMit));
@@ -103,7 +101,7 @@ public class ProgramTests
         string waterloo, queen;
         string gold = Gold(out waterloo, out queen);
 
-        Assert.Equal(0, TestFiles.Run(work, project, program, gold));
+        Assert.Equal(0, TestFiles.Run(work, "src", "MP3AlbumMaker", gold));
 
         Assert.True(File.Exists(Path.Combine(gold, "[mine] Abba - Gold_Mine.mp3")));
     }

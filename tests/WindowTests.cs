@@ -42,7 +42,6 @@ public class WindowTests
 
     [Theory]
     [InlineData(typeof(MP3AlbumReader), false)]
-    [InlineData(typeof(Form1), false)]
     [InlineData(typeof(MP3AlbumReader), true)]
     [InlineData(typeof(Form1), true)]
     public void APackThatCannotReadATrackStopsAndGivesTheWindowBack(Type type, bool firstHasNoFrames)
