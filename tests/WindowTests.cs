@@ -50,11 +50,10 @@ public class WindowTests
         {
             string gold = Path.Combine(TestFiles.TempDir(), "Gold");
             Directory.CreateDirectory(gold);
-            string first = Path.Combine(gold, "Abba - Intro.mp3");
-            File.WriteAllBytes(first, new byte[2000]);
-            if (!firstHasNoFrames)
+            string first = TestFiles.Track(gold, "Abba - Waterloo.mp3", 5, 1);
+            if (firstHasNoFrames)
             {
-                first = TestFiles.Track(gold, "Abba - Waterloo.mp3", 5, 1);
+                File.WriteAllBytes(first, new byte[2000]);
             }
             string second = TestFiles.Track(gold, "Abba - Dancing Queen.mp3", 5, 2);
             Call(window, "add_file_to_list", (object)new[] { first, second });
