@@ -58,7 +58,7 @@ namespace AlbumMaker
 		private const int iALBW2winamp = 1690;
 		private const int iALBW = 1326;
 		//Extended album filtering
-		private string[] iFilterCount = new string[] { "default", "MakeitOnev2", "MakeitOnev1", "ALBW2", "ALBW", "winamp1", "winamp2" };
+		private string[] strFilters = new string[] { "default", "MakeitOnev2", "MakeitOnev1", "ALBW2", "ALBW", "winamp1", "winamp2" };
 		private int iBlank = 0;
 		private int iMajorVersion = 3;
 
@@ -99,19 +99,19 @@ namespace AlbumMaker
 		public string[] read_Album(string unsource_File, string undest_root, bool bPreview, ref bool bAbort, bool bDeleteAlbum, System.Windows.Forms.ProgressBar pbCopy, Button btnunPack, ListBox lstunSource, ProgressBar pbFile, bool bExtractExtras)
 		{
 			string[] aRetVal = new string[] { };
-			int iFilterCountIndex = 0;
+			int iFilterIndex = 0;
 
 			while (aRetVal.Length == 0)
 			{
 				this.bError = false;
-				this.update_cboFilters(iFilterCount[iFilterCountIndex]);
+				this.update_cboFilters(strFilters[iFilterIndex]);
 				aRetVal = this.parse_Album(unsource_File, undest_root, bPreview, ref bAbort, bDeleteAlbum, pbCopy, btnunPack, lstunSource, pbFile, bExtractExtras);
 				//If we've run through all the filters and reset them all or if we have all the files - escape the loop
-				if (iFilterCountIndex == (iFilterCount.Length - 1) || aRetVal.Length > 0)
+				if (iFilterIndex == (strFilters.Length - 1) || aRetVal.Length > 0)
 				{
 					break;
 				}
-				iFilterCountIndex++;
+				iFilterIndex++;
 			}
 
 			return aRetVal;

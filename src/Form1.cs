@@ -60,8 +60,8 @@ namespace AlbumMaker
         const int iByteChunk = 65335;
         const string strFileType = ".mp3";
         const string strFileTypeName = "MP3";
-        const string strSuffix2 = "_ALBW";
-        const string strBitrateLable = "Album Bitrate set to:";
+        const string strSuffixALBW = "_ALBW";
+        const string strBitrateLabel = "Album Bitrate set to:";
         const string strInvalid = "does not appear to be a valid";
 
         const string TAG_TITLE = "TIT2";
@@ -349,7 +349,7 @@ namespace AlbumMaker
 			this.btnOpen.TabIndex = 1;
 			this.btnOpen.Tag = "";
 			this.btnOpen.Text = "Add File(s)";
-			this.btnOpen.Click += new System.EventHandler(this.button1_Click);
+			this.btnOpen.Click += new System.EventHandler(this.btnOpen_Click);
 			// 
 			// txtDest
 			// 
@@ -1270,12 +1270,12 @@ namespace AlbumMaker
             if (args.Length > 1)
             {
                 ArrayList arrInputs = new ArrayList();
-                ArrayList arrrrSwitches = new ArrayList();
+                ArrayList arrSwitches = new ArrayList();
                 for (int i = 0; i < args.Length; i++)
                 {
                     if (args[i].StartsWith("-"))
                     {
-                        arrrrSwitches.Add(args[i]);
+                        arrSwitches.Add(args[i]);
                             // Only the text between the first and second "=" is kept as the value.
                             string[] strSplitSwitch = args[i].Split(Convert.ToChar("="));
                             if (strSplitSwitch.Length > 1)
@@ -1299,7 +1299,7 @@ namespace AlbumMaker
                         arrInputs.Add(args[i]);
                     }
                 }
-                if (arrrrSwitches.Count != 0)
+                if (arrSwitches.Count != 0)
                 {
                     // Each handler ends with Environment.Exit, so only the first matching mode
                     // runs. The order is list unpack, then single-file unpack, then list pack.
@@ -1445,8 +1445,8 @@ namespace AlbumMaker
         /// </summary>
         private void handle_ScriptedSimpleUnPack()
         {
-            string dd_mm_yyyy = DateTime.Now.ToString("dd-MM-yyyy_HH-mm");
-            string strLogFileName = strScriptedOut + "\\Mp3AlbumMaker-" + dd_mm_yyyy + ".log";
+            string strDate = DateTime.Now.ToString("dd-MM-yyyy_HH-mm");
+            string strLogFileName = strScriptedOut + "\\Mp3AlbumMaker-" + strDate + ".log";
             StreamWriter log = null;
             try
             {
@@ -1533,8 +1533,8 @@ namespace AlbumMaker
         {
             FileInfo listfile = new FileInfo(strList);
             string strTargetFolder = listfile.Directory.FullName;
-            string dd_mm_yyyy = DateTime.Now.ToString("dd-MM-yyyy_HH-mm");
-            string strLogFileName = strTargetFolder + "\\Mp3AlbumMaker-" + dd_mm_yyyy + ".log";
+            string strDate = DateTime.Now.ToString("dd-MM-yyyy_HH-mm");
+            string strLogFileName = strTargetFolder + "\\Mp3AlbumMaker-" + strDate + ".log";
 
             StreamWriter log = null;
             try
@@ -1549,7 +1549,7 @@ namespace AlbumMaker
             }
 
             // get the number of lines in the file
-            StreamReader count = new StreamReader(strList);
+            StreamReader srList = new StreamReader(strList);
             // The count includes the final null read, so it is the line count plus one. The second
             // loop also runs once for that null, logs it as missing and advances the bar, so the
             // bar ends at its maximum.
@@ -1557,14 +1557,14 @@ namespace AlbumMaker
             string strFileFromCountlist = "";
             while (strFileFromCountlist != null)
             {
-                strFileFromCountlist = count.ReadLine();
+                strFileFromCountlist = srList.ReadLine();
                 iCount++;
             }
-            count.Close();
+            srList.Close();
 
             // read the file again ;-)
             strFileFromCountlist = "";
-            count = new StreamReader(strList);
+            srList = new StreamReader(strList);
             ScriptProgress spTotal = new ScriptProgress();
             spTotal.Show();
             spTotal.Progress = 0;
@@ -1575,7 +1575,7 @@ namespace AlbumMaker
                 // The log is reopened in append mode and closed for each line, so each line's
                 // entries reach the disk before the next album starts.
                 log = new StreamWriter(strLogFileName, true);
-                strFileFromlist = count.ReadLine();
+                strFileFromlist = srList.ReadLine();
                 if (File.Exists(strFileFromlist) )
                 {
                     // is there an output folder set in the case of a -output switch it overrides the directory of the file
@@ -1602,10 +1602,10 @@ namespace AlbumMaker
                         }
 
                         //start the unpack and give the output
-                        string strfileFileNoExtension = TrimStringFromString.TrimFrom(strunAutoArtist, strPrefix, false);
+                        string albartist = TrimStringFromString.TrimFrom(strunAutoArtist, strPrefix, false);
                         // strunAutoArtist and strunAutoAlbum were just set by the preview that the
                         // txtunSource assignment triggered.
-                        string strDestinationAutoOut = lineOutputFolder + "\\" + strfileFileNoExtension + "\\" + strunAutoAlbum;
+                        string strDestinationAutoOut = lineOutputFolder + "\\" + albartist + "\\" + strunAutoAlbum;
                         spTotal.FromLabel = "From: " + strunreadPath;
                         spTotal.ToLabel = "To: " + strDestinationAutoOut;
                         disable_controls();
@@ -1661,19 +1661,19 @@ namespace AlbumMaker
             logfile.Close();
 
             // get the number of lines in the file
-            StreamReader count = new StreamReader(strList);
+            StreamReader srList = new StreamReader(strList);
             int iCount = 0;
             string strFileFromCountlist = "";
             while (strFileFromCountlist != null)
             {
-                strFileFromCountlist = count.ReadLine();
+                strFileFromCountlist = srList.ReadLine();
                 iCount++;
             }
-            count.Close();
+            srList.Close();
 
             // read the file again ;-
             strFileFromCountlist = "";
-            count = new StreamReader(strList);
+            srList = new StreamReader(strList);
             ScriptProgress spTotal = new ScriptProgress();
             spTotal.Show();
             spTotal.Progress = 0;
@@ -1682,7 +1682,7 @@ namespace AlbumMaker
             while (strFileFromlist != null)
             {
                 logfile = new StreamWriter(strLogFileName, true);
-                strFileFromlist = count.ReadLine();
+                strFileFromlist = srList.ReadLine();
                 if (Directory.Exists(strFileFromlist))
                 {
                     // is there an output folder set in the case of a -output switch it overrides the directory of the file
@@ -2057,8 +2057,8 @@ namespace AlbumMaker
 			byteFileBuffer = null;
             
 			// Write file length table, first set up the length of each file
-			double iFileLength = Convert.ToDouble(iFileCount + (albSourceTracks.Tracks.Count * iFileNameSpace)) / 10000;
-			double[] iTableLength = new double[albSourceTracks.Tracks.Count];
+			double dOffset = Convert.ToDouble(iFileCount + (albSourceTracks.Tracks.Count * iFileNameSpace)) / 10000;
+			double[] fileSizes = new double[albSourceTracks.Tracks.Count];
 			int i2;
 			for (i2 = 0; i2 < albSourceTracks.Tracks.Count; i2++)
 			{
@@ -2073,19 +2073,19 @@ namespace AlbumMaker
 				}
 				FileInfo fi = new FileInfo(albumFile);
 
-				iTableLength[i2] = Convert.ToDouble(fi.Length) / 10000;
+				fileSizes[i2] = Convert.ToDouble(fi.Length) / 10000;
 				if (i2 != 0)
 				{
 					// Each offset is the previous offset plus the previous track's size. This
 					// matches the tracks being copied in list order below.
-					iFileLength = iFileLength + iTableLength[i2 - 1];
+					dOffset = dOffset + fileSizes[i2 - 1];
 				}
                 // en-US keeps the decimal point as "." whatever the user's culture, so the table
                 // reads back the same on any machine.
                 System.Globalization.NumberFormatInfo nfi = new System.Globalization.CultureInfo("en-US", false).NumberFormat;
 				// Entry format is size[][]offset[][]file name, and the rest of the 501 characters
 				// stays as spaces. An entry longer than 501 characters does not fit the buffer.
-				string strInput = iTableLength[i2].ToString(nfi) + "[][]" + iFileLength.ToString(nfi) + "[][]" + fi.Name;
+				string strInput = fileSizes[i2].ToString(nfi) + "[][]" + dOffset.ToString(nfi) + "[][]" + fi.Name;
 
 				for (int j = 0; j < strInput.Length; j++)
 				{
@@ -2100,9 +2100,9 @@ namespace AlbumMaker
 			}
 
 			double dTotalLength = 0;
-			for (int i = 0; i < iTableLength.Length; i++)
+			for (int i = 0; i < fileSizes.Length; i++)
 			{
-				dTotalLength = dTotalLength + iTableLength[i];
+				dTotalLength = dTotalLength + fileSizes[i];
 			}
 
 			FileInfo fileName = new FileInfo(writeFile);
@@ -2147,11 +2147,11 @@ namespace AlbumMaker
 						bw.Write(byteFileBuffer);
 						iByteRead = iByteRead + iByteChunk;
 						iBytesLeft = iByteLength - iByteRead;
-						Double r1 = (Convert.ToDouble(iByteRead) / Convert.ToDouble(iByteLength)) * 100;
-						pbTrack.Value = Convert.ToInt32(r1);
+						Double dPercent = (Convert.ToDouble(iByteRead) / Convert.ToDouble(iByteLength)) * 100;
+						pbTrack.Value = Convert.ToInt32(dPercent);
 						if (pbFiles != null)
 						{
-							pbFiles.Value = Convert.ToInt32(r1);
+							pbFiles.Value = Convert.ToInt32(dPercent);
 						}
                         // Packing runs on the UI thread, so this lets queued events run. That
                         // includes the "Abort Copy" click that sets bAbort.
@@ -2166,10 +2166,10 @@ namespace AlbumMaker
 						this.bAbort = true;
 					}
 				}
-                Double r2 = (dDone / dTotal) * 100;
+                Double dAlbPct = (dDone / dTotal) * 100;
                 if (pbTotal != null)
                 {
-                    pbTotal.Value = (int)r2;
+                    pbTotal.Value = (int)dAlbPct;
                 }
 				fsRead.Close();
 				binReader.Close();
@@ -2248,7 +2248,7 @@ namespace AlbumMaker
                 }
                 else
                 {
-                    bool bCanWrite = false;
+                    bool bErrorFile = false;
                     try
                     {
                         // FileMode.Create truncates an existing output file here, before packing
@@ -2259,13 +2259,11 @@ namespace AlbumMaker
                     catch (Exception)
                     {
                         MessageBox.Show(null, "Unable to create path:\n" + strwritePath + "\nplease enter a legal path that is not read-only and try again", "Path Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        // bCanWrite is set when the test fails; packing runs only while it stays
-                        // false.
-                        bCanWrite = true;
+                        bErrorFile = true;
                     }
                     check_DiskSpace();
 
-                    if (!bCanWrite)
+                    if (!bErrorFile)
                     {
                         bAbort = false;
                         btnPack.Text = abortCopy;
@@ -2282,7 +2280,7 @@ namespace AlbumMaker
         {
         }		
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btnOpen_Click(object sender, System.EventArgs e)
 		{
 			source_Open();
 		}
@@ -2545,11 +2543,11 @@ namespace AlbumMaker
 					this.dCurrentBitrate = mp3header.intBitRate;
                     if (mp3header.hasVBR)
                     {
-                        lblBitrate.Text = strBitrateLable + " VBR";
+                        lblBitrate.Text = strBitrateLabel + " VBR";
                     }
                     else
                     {
-                        this.lblBitrate.Text = strBitrateLable + " " + this.dCurrentBitrate.ToString();
+                        this.lblBitrate.Text = strBitrateLabel + " " + this.dCurrentBitrate.ToString();
                     }
 					this.byteBlankFrame = mp3header.bBlankFrame;
                     this.byteVBRBlankFrame = mp3header.bVBRFrame;
@@ -2557,9 +2555,9 @@ namespace AlbumMaker
 				strAutoFolder = Convert.ToString(Directory.GetParent(albumFile));
 				strAutoFolder = clean_folder(strAutoFolder);
 
-				string[] temp = strAutoFolder.Split(Convert.ToChar("\\"), Path.DirectorySeparatorChar);
+				string[] arrPath = strAutoFolder.Split(Convert.ToChar("\\"), Path.DirectorySeparatorChar);
 				// The album name is the first track's parent folder name.
-				this.strAutoAlbum = temp[temp.Length - 1];
+				this.strAutoAlbum = arrPath[arrPath.Length - 1];
 
 				string[] strTrack = albumFile.Split(Convert.ToChar("\\"), Path.DirectorySeparatorChar);
 				this.strAutoArtist = strTrack[strTrack.Length - 1].Trim();
@@ -2825,11 +2823,11 @@ namespace AlbumMaker
 				{
 					lstunSource.Items.Clear();
                     string[] strArray = new string[0];
-                    int iLood = 0;
+                    int iFilter = 0;
 
                     lstunSource.Items.Clear();
 
-                    update_cboFilters(cboFilters.Items[iLood].ToString());
+                    update_cboFilters(cboFilters.Items[iFilter].ToString());
 				    disable_controls();
 				       
 					AlbumReader ar = new AlbumReader();
@@ -2901,12 +2899,12 @@ namespace AlbumMaker
 						{
 							strunAutoAlbum = strunAutoAlbum.Substring(0, strunAutoAlbum.Length - 4).Trim();
 						}
-                        if (strunAutoAlbum.Length > strSuffix2.Length)
+                        if (strunAutoAlbum.Length > strSuffixALBW.Length)
                         {
-                            strCompare = strunAutoAlbum.Substring(strunAutoAlbum.Length - strSuffix2.Length, strSuffix2.Length);
-                            if (strCompare.ToLower() == strSuffix2.ToLower())
+                            strCompare = strunAutoAlbum.Substring(strunAutoAlbum.Length - strSuffixALBW.Length, strSuffixALBW.Length);
+                            if (strCompare.ToLower() == strSuffixALBW.ToLower())
                             {
-                                strunAutoAlbum = strunAutoAlbum.Substring(0, strunAutoAlbum.Length - strSuffix2.Length).Trim();
+                                strunAutoAlbum = strunAutoAlbum.Substring(0, strunAutoAlbum.Length - strSuffixALBW.Length).Trim();
                             }
                         }
 						if (strunAutoAlbum.Length > strSuffix.Length)
@@ -2927,7 +2925,7 @@ namespace AlbumMaker
 					strunAutoArtist = "";
                     strunAutoAlbum = TrimStringFromString.TrimFrom(strunAutoAlbum, strFileType,true); 
                     strunAutoAlbum = TrimStringFromString.TrimFrom(strunAutoAlbum, strSuffix, true); 
-                    strunAutoAlbum = TrimStringFromString.TrimFrom(strunAutoAlbum, strSuffix2, true); 
+                    strunAutoAlbum = TrimStringFromString.TrimFrom(strunAutoAlbum, strSuffixALBW, true); 
                     strunAutoAlbum = TrimStringFromString.TrimFrom(strunAutoAlbum, strPrefix, false); 
 				}
 
@@ -3464,13 +3462,13 @@ namespace AlbumMaker
         /// </summary>
         public static DataTable shuffleTable(DataTable inputTable, int shuffleIterations)
         {
-            int temp;
+            int randomNumber;
             Random rnd = new Random();
             for (int i = 0; i < shuffleIterations; i++)
             {
-                temp = rnd.Next(0, inputTable.Rows.Count - 1);
-                inputTable.Rows.Add(inputTable.Rows[temp].ItemArray);
-                inputTable.Rows.RemoveAt(temp);
+                randomNumber = rnd.Next(0, inputTable.Rows.Count - 1);
+                inputTable.Rows.Add(inputTable.Rows[randomNumber].ItemArray);
+                inputTable.Rows.RemoveAt(randomNumber);
 
             }
             return inputTable;

@@ -59,9 +59,9 @@ namespace AlbumMaker
             }
 
             // 4 byte, 32 bit full length (not these first 10 bytes)
-            int intIamgeTotalSize = TAG_IMAGE_MIMETYPE_PAD + strMIMEType.Length + TAG_IMAGE_HEAD_PAD + TAG_IMAGE_DESCRIPTION_PAD + TAG_IMAGE_PICTURETYPE_LEN + intImageBytes;
+            int intImageTotalSize = TAG_IMAGE_MIMETYPE_PAD + strMIMEType.Length + TAG_IMAGE_HEAD_PAD + TAG_IMAGE_DESCRIPTION_PAD + TAG_IMAGE_PICTURETYPE_LEN + intImageBytes;
             // Plain base-256 size, not 7 bits per byte as the text frames use.
-            byte[] intImageTotalSizeInBytes = CALTEVIAByteOperations.GetByteLengthFromInt(intIamgeTotalSize, 256);
+            byte[] intImageTotalSizeInBytes = CALTEVIAByteOperations.GetByteLengthFromInt(intImageTotalSize, 256);
             tag_writer_Image[4] = intImageTotalSizeInBytes[0];
             tag_writer_Image[5] = intImageTotalSizeInBytes[1];
             tag_writer_Image[6] = intImageTotalSizeInBytes[2];
@@ -113,11 +113,11 @@ namespace AlbumMaker
             // ISO-8859-1, as the frame's encoding byte 0 declares.
             Encoding encoding = Encoding.GetEncoding("ISO-8859-1");
             encoding.GetByteCount(strTag);
-            byte[] tag_Title = new byte[TAG_LENGTH + tagpad];
+            byte[] tag_Frame = new byte[TAG_LENGTH + tagpad];
 
             for (int i = 0; i < 4; i++)
             {
-                tag_Title[i] = Convert.ToByte(Convert.ToChar(strTagHead.Substring(i, 1)));
+                tag_Frame[i] = Convert.ToByte(Convert.ToChar(strTagHead.Substring(i, 1)));
             }
 
             //size of the text in bytes plus the padding
@@ -134,8 +134,8 @@ namespace AlbumMaker
 
             // The size is split into 7 bit digits in bytes 6 and 7, so it only holds up to 16383
             // (128*128-1); larger text makes Convert.ToByte throw. Bytes 4 and 5 stay zero.
-            tag_Title[6] = Convert.ToByte(intsizeoftag / 128);
-            tag_Title[7] = Convert.ToByte(intsizeoftag % 128);
+            tag_Frame[6] = Convert.ToByte(intsizeoftag / 128);
+            tag_Frame[7] = Convert.ToByte(intsizeoftag % 128);
 
 
 
@@ -143,7 +143,7 @@ namespace AlbumMaker
 
 
 
-            return tag_Title;
+            return tag_Frame;
         }
 
         /// <summary>
@@ -181,25 +181,25 @@ namespace AlbumMaker
         {
             // The text is copied one byte per char, so the length counts chars; a char above 255
             // makes Convert.ToByte throw.
-            byte[] tag_Title = new byte[TAG_LENGTH + TAG_HTTP_PAD + strTag.Length];
+            byte[] tag_Frame = new byte[TAG_LENGTH + TAG_HTTP_PAD + strTag.Length];
 
             for (int i = 0; i < 4; i++)
             {
-                tag_Title[i] = Convert.ToByte(Convert.ToChar(strTagHead.Substring(i, 1)));
+                tag_Frame[i] = Convert.ToByte(Convert.ToChar(strTagHead.Substring(i, 1)));
             }
 
             // The two counted extra bytes are the zero bytes between the header and the URL.
             int intsizeoftag = strTag.Length + 2;
 
-            tag_Title[6] = Convert.ToByte(intsizeoftag / 128);
-            tag_Title[7] = Convert.ToByte(intsizeoftag % 128);
+            tag_Frame[6] = Convert.ToByte(intsizeoftag / 128);
+            tag_Frame[7] = Convert.ToByte(intsizeoftag % 128);
 
             for (int i = 0; i < strTag.Length; i++)
             {
-                tag_Title[i + TAG_LENGTH + TAG_HTTP_PAD] = Convert.ToByte(Convert.ToChar(strTag.Substring(i, 1)));
+                tag_Frame[i + TAG_LENGTH + TAG_HTTP_PAD] = Convert.ToByte(Convert.ToChar(strTag.Substring(i, 1)));
             }
 
-            return tag_Title;
+            return tag_Frame;
         }
     }
 }

@@ -44,7 +44,7 @@ namespace AlbumMaker
         const string strFileExt     = ".mp3";
         const string strFileTypeName = "MP3";
         const string strSuffixALBW  = "_ALBW";
-        const string strBitrateLable = "Album Bitrate set to:";
+        const string strBitrateLabel = "Album Bitrate set to:";
         const string strInvalid     = "does not appear to be a valid";
         const string UseArtistFolderName = "-artist";
 
@@ -356,7 +356,7 @@ namespace AlbumMaker
 			this.btnOpen.TabIndex = 1;
 			this.btnOpen.Tag = "";
 			this.btnOpen.Text = "Add File(s)";
-			this.btnOpen.Click += new System.EventHandler(this.button1_Click);
+			this.btnOpen.Click += new System.EventHandler(this.btnOpen_Click);
 			// 
 			// txtDest
 			// 
@@ -1156,9 +1156,9 @@ namespace AlbumMaker
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = ".:MP3 Album Maker";
 			this.Resize += new System.EventHandler(this.mp3albumreader_Resize);
-			this.Closing += new System.ComponentModel.CancelEventHandler(this.Form1_Closing);
-			this.Load += new System.EventHandler(this.Form1_Load);
-			this.Activated += new System.EventHandler(this.Form1_Activated);
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.MP3AlbumReader_Closing);
+			this.Load += new System.EventHandler(this.MP3AlbumReader_Load);
+			this.Activated += new System.EventHandler(this.MP3AlbumReader_Activated);
 			this.tabControl1.ResumeLayout(false);
 			this.tabPage1.ResumeLayout(false);
 			this.tabPage2.ResumeLayout(false);
@@ -2189,16 +2189,16 @@ namespace AlbumMaker
 		{		
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btnOpen_Click(object sender, System.EventArgs e)
 		{ source_Open(); }
         private void source_Open()
 		{
-			OpenFileDialog saveFile = new OpenFileDialog();
-            saveFile.Filter = "MP3 Files (*.mp3)|*.mp3";
-            saveFile.Multiselect = true;
-            if (this.strCurrentSourceFolder != "") { saveFile.InitialDirectory = this.strCurrentSourceFolder; }
-			saveFile.ShowDialog();
-            string[] FileNames = saveFile.FileNames;
+			OpenFileDialog openFile = new OpenFileDialog();
+            openFile.Filter = "MP3 Files (*.mp3)|*.mp3";
+            openFile.Multiselect = true;
+            if (this.strCurrentSourceFolder != "") { openFile.InitialDirectory = this.strCurrentSourceFolder; }
+			openFile.ShowDialog();
+            string[] FileNames = openFile.FileNames;
             
             
             if (checkBoxSort.Checked) { Array.Sort(FileNames); }
@@ -2239,7 +2239,7 @@ namespace AlbumMaker
         }
 
         //Startup
-        private void Form1_Load(object sender, System.EventArgs e)
+        private void MP3AlbumReader_Load(object sender, System.EventArgs e)
         {
             this.btnPack.Text = this.strGo;
             this.btnunPack.Text = this.strGo;
@@ -2432,9 +2432,9 @@ namespace AlbumMaker
                     dCurrentBitrate = System.Convert.ToDouble(head.intBitRate);
                     
                     if(head.hasVBR)
-                    {this.lblBitrate.Text = strBitrateLable + " VBR"; }
+                    {this.lblBitrate.Text = strBitrateLabel + " VBR"; }
             else 
-                {this.lblBitrate.Text = strBitrateLable + " " + dCurrentBitrate.ToString();}
+                {this.lblBitrate.Text = strBitrateLabel + " " + dCurrentBitrate.ToString();}
 
                     byteBlankFrame = head.bBlankFrame;
                     byteVBRBlankFrame = head.bVBRFrame;
@@ -2622,11 +2622,11 @@ namespace AlbumMaker
         {
 
             strunreadPath = null;
-            OpenFileDialog saveFile = new OpenFileDialog();
-            saveFile.Filter = "MP3 Files (*.mp3)|*.mp3";
-            if (this.strCurrentDestination != "") { saveFile.InitialDirectory = this.strCurrentDestination; }
-            saveFile.ShowDialog();
-            this.Add_UnSource_File(saveFile.FileName);
+            OpenFileDialog openFile = new OpenFileDialog();
+            openFile.Filter = "MP3 Files (*.mp3)|*.mp3";
+            if (this.strCurrentDestination != "") { openFile.InitialDirectory = this.strCurrentDestination; }
+            openFile.ShowDialog();
+            this.Add_UnSource_File(openFile.FileName);
             if (strunreadPath != null)
             {
                 FileInfo fi = new FileInfo(strunreadPath);
@@ -3104,7 +3104,7 @@ namespace AlbumMaker
 			this.txtunAutoOut.SelectionStart = this.txtunAutoOut.Text.Length;
 		}
 
-		private void Form1_Activated(object sender, System.EventArgs e)
+		private void MP3AlbumReader_Activated(object sender, System.EventArgs e)
 		{
 			this.Resize_Form();
 		}
@@ -3185,7 +3185,7 @@ namespace AlbumMaker
 
 
 
-		private void Form1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void MP3AlbumReader_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
             this.SaveSettings();
 		}
@@ -3200,20 +3200,20 @@ namespace AlbumMaker
         
         private void Open_Cover()
 		{
-			OpenFileDialog saveFile = new OpenFileDialog();
-			saveFile.Filter = "image files (*.jpg *.jpeg *.png)|*.jpg; *.jpeg; *.png";
-			saveFile.Multiselect = false;
-            if (this.strCurrentSourceFolder != "") { saveFile.InitialDirectory = this.strCurrentSourceFolder; }
-			saveFile.ShowDialog();
+			OpenFileDialog openFile = new OpenFileDialog();
+			openFile.Filter = "image files (*.jpg *.jpeg *.png)|*.jpg; *.jpeg; *.png";
+			openFile.Multiselect = false;
+            if (this.strCurrentSourceFolder != "") { openFile.InitialDirectory = this.strCurrentSourceFolder; }
+			openFile.ShowDialog();
 
             if (cboAlbumArtType.SelectedItem.ToString().ToLower().Equals("front"))
 			{
-				this.strAlbumCoverPack = saveFile.FileName;
+				this.strAlbumCoverPack = openFile.FileName;
 				this.SetPictureBox(this.strAlbumCoverPack, pictureBoxCoverPack, panelCoverPack);
 			}
 			else
 			{
-				this.strAlbumCoverPackBack = saveFile.FileName;
+				this.strAlbumCoverPackBack = openFile.FileName;
 				this.SetPictureBox(this.strAlbumCoverPackBack, pictureBoxCoverPackBack, panelCoverPackBack);
 			}
 		}
