@@ -1506,7 +1506,7 @@ namespace AlbumMaker
                             lstunSource.Items.Add(strAlbumErrorLine2);
                             log.WriteLine(strunreadPath + " this does not appear to be a valid MP3 album ");
                         }
-                        btnunPack.Text = "Go";
+                        btnunPack.Text = strGo;
                         enable_controls();
                         if (bDeleteAlbum && !bAbort && btnunPack.Text != strGo)
                         {
@@ -1618,7 +1618,7 @@ namespace AlbumMaker
                             lstunSource.Items.Add(strAlbumErrorLine2);
                             log.WriteLine(strunreadPath + " this does not appear to be a valid MP3 album ");
                         }
-                        btnunPack.Text = "Go";
+                        btnunPack.Text = strGo;
                         enable_controls();
                         if (bDeleteAlbum && !bAbort && btnunPack.Text != strGo)
                         {
@@ -1803,18 +1803,18 @@ namespace AlbumMaker
 
         private byte[] tag_writer_URL(string strTagHead, string strTag)
         {
-            byteTagBuffer = new byte[iFileCount + strTag.Length];
+            byteTagBuffer = new byte[TAG_LENGTH + TAG_HTTP_PAD + strTag.Length];
             for (int i = 0; i < 4; i++)
             {
                 byteTagBuffer[i] = Convert.ToByte(Convert.ToChar(strTagHead.Substring(i, 1)));
             }
-            int iByteSize = strTag.Length + 2;
-            byteTagBuffer[6] = Convert.ToByte(iByteSize / (128));
-            byteTagBuffer[7] = Convert.ToByte(iByteSize % (128));
+            int iByteSize = strTag.Length + TAG_HTTP_PAD;
+            byteTagBuffer[6] = Convert.ToByte(iByteSize / 128);
+            byteTagBuffer[7] = Convert.ToByte(iByteSize % 128);
 
             for (int i = 0; i < strTag.Length; i++)
             {
-                byteTagBuffer[i+1+ TAG_TITLE_PAD + TAG_LENGTH] = Convert.ToByte(Convert.ToChar(strTag.Substring(i, 1)));
+                byteTagBuffer[i + TAG_LENGTH + TAG_HTTP_PAD] = Convert.ToByte(Convert.ToChar(strTag.Substring(i, 1)));
             }
             return byteTagBuffer;
         }
@@ -2010,7 +2010,7 @@ namespace AlbumMaker
             // holds the VBR frame, which is as long as a blank frame, followed by nine blank frames.
             if (byteVBRBlankFrame == null)
             {
-                for (int j = 0; j < 10; j++)
+                for (int j = 0; j < iBlankRepeat; j++)
                 {
                     for (int i = 0; i < byteBlankFrame.Length; i++)
                     {
@@ -2026,7 +2026,7 @@ namespace AlbumMaker
                     byteFileBuffer[iByteCounter] = byteVBRBlankFrame[i];
                     iByteCounter++;
                 }
-                for (int j = 1; j < 10; j++)
+                for (int j = 1; j < iBlankRepeat; j++)
                 {
                     for (int i = 0; i < byteBlankFrame.Length; i++)
                     {
@@ -2706,7 +2706,7 @@ namespace AlbumMaker
                         lstunSource.Items.Add(strAlbumErrorLine1);
                         lstunSource.Items.Add(strAlbumErrorLine2);
                     }
-                    btnunPack.Text = "Go";
+                    btnunPack.Text = strGo;
                     enable_controls();
                 }
 			}
@@ -2837,7 +2837,7 @@ namespace AlbumMaker
                         lstunSource.Items.Add(strAlbumErrorLine1);
                         lstunSource.Items.Add(strAlbumErrorLine2);
                     }
-		            btnunPack.Text = "Go";
+		            btnunPack.Text = strGo;
 		            enable_controls();
 		            if (bDeleteAlbum && !bAbort && btnunPack.Text != strGo)
 		            {
@@ -2894,10 +2894,10 @@ namespace AlbumMaker
 						strunAutoAlbum = words[1].Trim();
 						// Strips ".mp3", then "_ALBW", then the album suffix, each
 						// case-insensitively. E.g. "Gold_ALBW.mp3" becomes "Gold".
-						string strCompare = strunAutoAlbum.Substring(strunAutoAlbum.Length - 4, 4);
+						string strCompare = strunAutoAlbum.Substring(strunAutoAlbum.Length - strFileType.Length, strFileType.Length);
 						if (strCompare.ToLower() == strFileType)
 						{
-							strunAutoAlbum = strunAutoAlbum.Substring(0, strunAutoAlbum.Length - 4).Trim();
+							strunAutoAlbum = strunAutoAlbum.Substring(0, strunAutoAlbum.Length - strFileType.Length).Trim();
 						}
                         if (strunAutoAlbum.Length > strSuffixALBW.Length)
                         {

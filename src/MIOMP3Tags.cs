@@ -189,7 +189,7 @@ namespace AlbumMaker
             }
 
             // The two counted extra bytes are the zero bytes between the header and the URL.
-            int intsizeoftag = strTag.Length + 2;
+            int intsizeoftag = strTag.Length + TAG_HTTP_PAD;
 
             tag_Frame[6] = Convert.ToByte(intsizeoftag / 128);
             tag_Frame[7] = Convert.ToByte(intsizeoftag % 128);

@@ -1782,23 +1782,23 @@ namespace AlbumMaker
             {
                 // Front art uses picture type 3 and back art type 4. Both the measured length and
                 // the later write must use the same file and type, or the tag size will be off.
-                iCoverArt = MIOMP3Tags.tag_writer_Image(strAlbumCoverPack, 3).Length;
+                iCoverArt = MIOMP3Tags.tag_writer_Image(strAlbumCoverPack, MIOMP3Tags.TAG_IMAGE_PICTURETYPE_FRONT).Length;
             }
             if (!strAlbumCoverPackBack.Equals(string.Empty))
             {
-                iCoverArtBack = MIOMP3Tags.tag_writer_Image(strAlbumCoverPackBack, 4).Length;
+                iCoverArtBack = MIOMP3Tags.tag_writer_Image(strAlbumCoverPackBack, MIOMP3Tags.TAG_IMAGE_PICTURETYPE_BACK).Length;
             }
 			// The tag size must equal the exact number of bytes the frame writes below produce.
 			// Every frame is generated once here to measure it and again later to write it.
 			// Adding, removing or reordering a frame in one place without the other leaves a
 			// header size that does not match the file.
-			iTagFrameLength += MIOMP3Tags.tag_writer("TIT2", strAutoAlbum, 1, useASCIITags).Length;//Title
+			iTagFrameLength += MIOMP3Tags.tag_writer(MIOMP3Tags.TAG_TITLE, strAutoAlbum, MIOMP3Tags.TAG_TITLE_PAD, useASCIITags).Length;//Title
 			iTagFrameLength += MIOMP3Tags.tag_writer_text(strAutoAlbum, useASCIITags).Length;
-			iTagFrameLength += MIOMP3Tags.tag_writer("TALB", strAutoAlbum, 1, useASCIITags).Length;//Album
+			iTagFrameLength += MIOMP3Tags.tag_writer(MIOMP3Tags.TAG_ALBUM, strAutoAlbum, MIOMP3Tags.TAG_ALBUM_PAD, useASCIITags).Length;//Album
 			iTagFrameLength += MIOMP3Tags.tag_writer_text(strAutoAlbum, useASCIITags).Length;
-			iTagFrameLength += MIOMP3Tags.tag_writer("TPE1", strAutoArtist, 1, useASCIITags).Length;//Artist
+			iTagFrameLength += MIOMP3Tags.tag_writer(MIOMP3Tags.TAG_ARTIST, strAutoArtist, MIOMP3Tags.TAG_ARTIST_PAD, useASCIITags).Length;//Artist
 			iTagFrameLength += MIOMP3Tags.tag_writer_text(strAutoArtist, useASCIITags).Length;
-			iTagFrameLength += MIOMP3Tags.tag_writer("WXXX", strURL, 2, useASCIITags).Length;//URL
+			iTagFrameLength += MIOMP3Tags.tag_writer(MIOMP3Tags.TAG_HTTP, strURL, MIOMP3Tags.TAG_HTTP_PAD, useASCIITags).Length;//URL
 			iTagFrameLength += MIOMP3Tags.tag_writer_text(strURL, useASCIITags).Length;
             // A cover length of zero adds nothing, matching the writes below, which are skipped
             // when no cover was chosen.
@@ -1816,33 +1816,33 @@ namespace AlbumMaker
 			byteFileBuffer= null;
           
 			//write new tags
-			binWriter.Write(MIOMP3Tags.tag_writer("TIT2", strAutoAlbum, 1, useASCIITags));
+			binWriter.Write(MIOMP3Tags.tag_writer(MIOMP3Tags.TAG_TITLE, strAutoAlbum, MIOMP3Tags.TAG_TITLE_PAD, useASCIITags));
 			binWriter.Write(MIOMP3Tags.tag_writer_text(strAutoAlbum, useASCIITags));
             byteTagBuffer = null;
             chrTagBuffer = null;
 			//Album
-			binWriter.Write(MIOMP3Tags.tag_writer("TALB", strAutoAlbum, 1, useASCIITags));
+			binWriter.Write(MIOMP3Tags.tag_writer(MIOMP3Tags.TAG_ALBUM, strAutoAlbum, MIOMP3Tags.TAG_ALBUM_PAD, useASCIITags));
 			binWriter.Write(MIOMP3Tags.tag_writer_text(strAutoAlbum, useASCIITags));
             byteTagBuffer = null;
             chrTagBuffer = null;
 			//Artist
-			binWriter.Write(MIOMP3Tags.tag_writer("TPE1", strAutoArtist, 1, useASCIITags));
+			binWriter.Write(MIOMP3Tags.tag_writer(MIOMP3Tags.TAG_ARTIST, strAutoArtist, MIOMP3Tags.TAG_ARTIST_PAD, useASCIITags));
 			binWriter.Write(MIOMP3Tags.tag_writer_text(strAutoArtist, useASCIITags));
             byteTagBuffer = null;
             chrTagBuffer = null;
             // URL
-			binWriter.Write(MIOMP3Tags.tag_writer("WXXX", strURL, 2, useASCIITags));
+			binWriter.Write(MIOMP3Tags.tag_writer(MIOMP3Tags.TAG_HTTP, strURL, MIOMP3Tags.TAG_HTTP_PAD, useASCIITags));
 			binWriter.Write(MIOMP3Tags.tag_writer_text(strURL, useASCIITags));
             byteTagBuffer = null;
 
             // add cover art
             if (iCoverArt > 0)
             {
-                binWriter.Write(MIOMP3Tags.tag_writer_Image(strAlbumCoverPack, 3));
+                binWriter.Write(MIOMP3Tags.tag_writer_Image(strAlbumCoverPack, MIOMP3Tags.TAG_IMAGE_PICTURETYPE_FRONT));
             }
             if (iCoverArtBack > 0)
             {
-                binWriter.Write(MIOMP3Tags.tag_writer_Image(strAlbumCoverPackBack, 4));
+                binWriter.Write(MIOMP3Tags.tag_writer_Image(strAlbumCoverPackBack, MIOMP3Tags.TAG_IMAGE_PICTURETYPE_BACK));
             }
             // end of new mp3 tags
             // needed to start mp3 player scanning for tags
@@ -2401,7 +2401,7 @@ namespace AlbumMaker
 		{
 			// Skipped while packing, because file_Join moves the selection to each track as it
 			// copies.
-			if(btnPack.Text == "Go")
+			if(btnPack.Text == strGo)
 			{ Update_Auto(); }
 		}
 
@@ -2756,8 +2756,8 @@ namespace AlbumMaker
 
                         // This 4-character check is safe because the text is already known to be
                         // longer than 5 characters.
-                        string strEnd = strunAutoAlbum.Substring(strunAutoAlbum.Length - 4, 4);
-                        if (strEnd.ToLower() == MP3AlbumReader.strFileExt) { strunAutoAlbum = strunAutoAlbum.Substring(0, strunAutoAlbum.Length - 4).Trim(); }
+                        string strEnd = strunAutoAlbum.Substring(strunAutoAlbum.Length - strFileExt.Length, strFileExt.Length);
+                        if (strEnd.ToLower() == MP3AlbumReader.strFileExt) { strunAutoAlbum = strunAutoAlbum.Substring(0, strunAutoAlbum.Length - strFileExt.Length).Trim(); }
 
                         
 
