@@ -16,7 +16,7 @@ namespace AlbumMaker
 		private int iID3Headtag;
 		private const int iID3Head = 0;
 
-		public string[] strbitrates = "96,112,128,160,192,224,256,320".Split(System.Convert.ToChar(","));
+		public string[] strbitrates = "96,112,128,160,192,224,256,320".Split(',');
 
 		private int[] iBlankFileLengths = {
 			5809,
@@ -47,7 +47,7 @@ namespace AlbumMaker
 		private byte byte6;
 
 		private char[] chrFileBuffer;
-		private string[] strReadbitrates = "112,128,144,160,176,192,208,224".Split(System.Convert.ToChar(","));
+		private string[] strReadbitrates = "112,128,144,160,176,192,208,224".Split(',');
 
 		private int iReadBitrate;
 		public bool bError = false;
@@ -128,7 +128,6 @@ namespace AlbumMaker
 			string strFileDetailsBinary; //holds the 501 byte block
 			string str_dest_path = "";
 			string str_dest = undest_root;
-			string strfilename = "";
 
 			//Hold the length of each track in Bytes
 			this.adFileLength = null;
@@ -145,7 +144,6 @@ namespace AlbumMaker
 			{
 				////Check for ID3 tag header and handle appropriately
 				iPos = 10;
-				byHead = new byte[iPos];
 				// Reads a tag
 				byHead = binread.ReadBytes(iPos);
 
@@ -392,12 +390,10 @@ namespace AlbumMaker
 			}
 			else
 			{
-				byHead = new byte[iPos];
 				// Reads a tag
 				byHead = binread.ReadBytes(iPos);
 			}
 			iPos = iFileCount;
-			byHead = new byte[iPos];
 			// Reads a tag
 			byHead = binread.ReadBytes(iPos);
 
@@ -466,11 +462,8 @@ namespace AlbumMaker
 			{
 				iPos = iFileNameSpace;
 
-				byHead = new byte[iPos];
-
 
 				// iPos defines the number of bytes to retrives.
-				chrFileBuffer = new char[iPos];
 				// Each entry is 501 bytes of UTF-8, padded with spaces.
 				chrFileBuffer = Encoding.UTF8.GetChars(binread.ReadBytes(iPos));
 
@@ -484,8 +477,8 @@ namespace AlbumMaker
 				}
 
 				char[] delimiter = new char[2];
-				delimiter[0] = System.Convert.ToChar("[");
-				delimiter[1] = System.Convert.ToChar("]");
+				delimiter[0] = '[';
+				delimiter[1] = ']';
 				string[] strFileDetails = strFileDetailsBinary.Split(delimiter);
 
 				//We are assuming that filenames could container ][ chars
@@ -528,7 +521,7 @@ namespace AlbumMaker
 
 					adFileLength[iY] = System.Convert.ToDouble(strFileLocal);
 
-					string strVal = strFileDetails[4].ToString();
+					string strVal = strFileDetails[4];
 					if (strVal.IndexOf(",") > -1)
 					{
 						//Replace , with . by default
@@ -539,7 +532,7 @@ namespace AlbumMaker
 					adFileStart[iY] = double.Parse(strVal, System.Globalization.CultureInfo.InvariantCulture);
 
 					//set additional found bytes in string array
-					string strBytes = strFileDetails[8].ToString();
+					string strBytes = strFileDetails[8];
 					strBytes = strBytes.Trim();
 					strFileNames[iY] = strBytes;
 
@@ -566,8 +559,7 @@ namespace AlbumMaker
 				double dTotal = 0;
 				foreach (double td_Length in adFileLength)
 				{
-					double d_Length = (double)td_Length;
-					dPVal += d_Length;
+					dPVal += td_Length;
 				}
 
 				for (int iCount = 0; iCount < iNoOfTracks; ++iCount)

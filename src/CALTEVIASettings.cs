@@ -1,5 +1,4 @@
 using System;
-using AlbumMaker;
 
 using System.IO;
 
@@ -169,8 +168,6 @@ namespace AlbumMaker
                 // GetSettings has loaded or added a row.
                 if (settings.general[0] != null)
                 {
-                    settings.general.NewgeneralRow();
-
                     settings.general[0].suffix = suffix;
                     settings.general[0].prefix = prefix;
                     settings.WriteXml(GetFilePath);

@@ -1231,7 +1231,6 @@ namespace AlbumMaker
             {
                 if (settings.general[0] != null)
                 {
-                    Settings.generalRow row = settings.general.NewgeneralRow();
                     settings.general[0].suffix = txtAutoSuffix.Text;
                     settings.general[0].prefix = txtAutoPrefix.Text;
                     settings.WriteXml(settingspath);
@@ -1277,7 +1276,7 @@ namespace AlbumMaker
                     {
                         arrSwitches.Add(args[i]);
                             // Only the text between the first and second "=" is kept as the value.
-                            string[] strSplitSwitch = args[i].Split(Convert.ToChar("="));
+                            string[] strSplitSwitch = args[i].Split('=');
                             if (strSplitSwitch.Length > 1)
                             {
                                 parse_Switch(strSplitSwitch);
@@ -1324,10 +1323,10 @@ namespace AlbumMaker
             }
             else
             {
-                string strInput = args[0].ToString();
+                string strInput = args[0];
                 // The match is case-insensitive, and the program exits once the shortcut copy has
                 // been tried.
-                if (args[0].ToString().ToLower().StartsWith("-sendto"))
+                if (strInput.ToLower().StartsWith("-sendto"))
                 {
                     string strAlbumMakerLinkFileName = "MP3AlbumMaker.lnk";
                     string strAllUsersFromRegistry = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Programs), Path.Combine(AppDataMit, strAlbumMakerLinkFileName));
@@ -1384,9 +1383,8 @@ namespace AlbumMaker
             }
         }
 
-        private void handle_Non_Scripting(ArrayList _arrInputs)
+        private void handle_Non_Scripting(ArrayList arrInputs)
         {
-            ArrayList arrInputs = _arrInputs;
             bool bFolderOption = false;
             bool bFileOption = false;
             // Inputs are all files or all folders; a mix of the two exits without packing.
@@ -1465,19 +1463,12 @@ namespace AlbumMaker
                 MessageBox.Show(strFileAccessError, "File Write Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Environment.Exit(123);
             }
-            string strFileFromlist = string.Empty;
 
             log = new StreamWriter(strLogFileName, true);
             if (File.Exists(strScriptedIn))
             {
                 {
                     FileInfo inputfile = new FileInfo(strScriptedIn);
-
-                    //get the album
-                    if (bScriptedOut)
-                    {
-                        Directory.Exists(strScriptedOut);
-                    }
 
                     {
                         //move to the unpack tab
@@ -1716,9 +1707,8 @@ namespace AlbumMaker
             Environment.Exit(0);
         }
 
-        private void parse_Switch(string[] _strSplitSwitch)
+        private void parse_Switch(string[] strSplitSwitch)
         {
-            string[] strSplitSwitch = _strSplitSwitch;
             switch (strSplitSwitch[0])
             {
                 case strListSwitch:
@@ -1751,7 +1741,7 @@ namespace AlbumMaker
             chrTagBuffer = new char[strTag.Length];
             for (int i = 0; i < strTag.Length; i++)
             {
-                chrTagBuffer[i] = Convert.ToChar(strTag.Substring(i, 1));
+                chrTagBuffer[i] = strTag[i];
             }
             // ISO-8859-1, as the frame's encoding byte 0 declares.
             Encoding encoder = Encoding.GetEncoding("ISO-8859-1");
@@ -1760,7 +1750,7 @@ namespace AlbumMaker
             byteTagBuffer = new byte[TAG_LENGTH + tagpad];
             for (int i = 0; i < 4; i++)
             {
-                byteTagBuffer[i] = Convert.ToByte(Convert.ToChar(strTagHead.Substring(i, 1)));
+                byteTagBuffer[i] = Convert.ToByte(strTagHead[i]);
             }
             // With ASCII tags the size is the ANSI byte count plus one, whatever tagpad is.
             if (useASCIITags)
@@ -1791,7 +1781,7 @@ namespace AlbumMaker
             chrTagBuffer = new char[howManyBytesThis];
             for (int i = 0; i < strTag.Length; i++)
             {
-                chrTagBuffer[i] = Convert.ToChar(strTag.Substring(i, 1));
+                chrTagBuffer[i] = strTag[i];
             }
             byteTagBuffer = encoder.GetBytes(strTag);
             if (useASCIITags)
@@ -1806,7 +1796,7 @@ namespace AlbumMaker
             byteTagBuffer = new byte[TAG_LENGTH + TAG_HTTP_PAD + strTag.Length];
             for (int i = 0; i < 4; i++)
             {
-                byteTagBuffer[i] = Convert.ToByte(Convert.ToChar(strTagHead.Substring(i, 1)));
+                byteTagBuffer[i] = Convert.ToByte(strTagHead[i]);
             }
             int iByteSize = strTag.Length + TAG_HTTP_PAD;
             byteTagBuffer[6] = Convert.ToByte(iByteSize / 128);
@@ -1814,7 +1804,7 @@ namespace AlbumMaker
 
             for (int i = 0; i < strTag.Length; i++)
             {
-                byteTagBuffer[i + TAG_LENGTH + TAG_HTTP_PAD] = Convert.ToByte(Convert.ToChar(strTag.Substring(i, 1)));
+                byteTagBuffer[i + TAG_LENGTH + TAG_HTTP_PAD] = Convert.ToByte(strTag[i]);
             }
             return byteTagBuffer;
         }
@@ -1865,7 +1855,7 @@ namespace AlbumMaker
             byteTagBuffer = new byte[TAG_LENGTH + TAG_IMAGE_HEAD_PAD + type.Length + TAG_IMAGE_TYPE_PAD + imageLength];
             for (int i = 0; i < 4; i++)
             {
-                byteTagBuffer[i] = Convert.ToByte(Convert.ToChar(TAG_IMAGE.Substring(i, 1)));
+                byteTagBuffer[i] = Convert.ToByte(TAG_IMAGE[i]);
             }
             // Unlike the text frames, this size fills bytes 4 to 7 as plain base 256. E.g. a
             // 50000-byte JPEG: 1 + 10 + 3 + 50000 = 50014, written as 0, 0, 195, 94.
@@ -1877,12 +1867,11 @@ namespace AlbumMaker
             byteTagBuffer[7] = byteChunk[3];
             for (int i = 0; i < type.Length; i++)
             {
-                byteTagBuffer[i + TAG_LENGTH + TAG_IMAGE_HEAD_PAD] = Convert.ToByte(Convert.ToChar(type.Substring(i, 1)));
+                byteTagBuffer[i + TAG_LENGTH + TAG_IMAGE_HEAD_PAD] = Convert.ToByte(type[i]);
             }
             FileStream imageFile = new FileStream(strAlbumCoverPack, FileMode.Open, FileAccess.Read);
             BinaryReader binReader = new BinaryReader(imageFile);
-            byte[] bBuffer = new byte[imageLength];
-            bBuffer = binReader.ReadBytes(Convert.ToInt32(imageLength));
+            byte[] bBuffer = binReader.ReadBytes(imageLength);
             for (int i = 0; i < imageLength; i++)
             {
                 byteTagBuffer[i + TAG_LENGTH + TAG_IMAGE_HEAD_PAD + type.Length + TAG_IMAGE_TYPE_PAD] = bBuffer[i];
@@ -1897,7 +1886,7 @@ namespace AlbumMaker
 		/// one 501-character table entry per track; then every track's bytes in list order. It runs
 		/// on the UI thread.
 		/// </summary>
-		private void file_Join(string dest_File, ProgressBar pbFiles)
+		private void file_Join(string writeFile, ProgressBar pbFiles)
 		{
 			if (pbTotal != null)
 			{
@@ -1910,7 +1899,6 @@ namespace AlbumMaker
 				dTotal += tr.TrackLength;
 			}
 
-			string writeFile = dest_File;
 			int iByteChunk = Form1.iByteChunk;
 			FileStream fs = new FileStream(writeFile, FileMode.Create, FileAccess.Write);
 			BinaryWriter bw = new BinaryWriter(fs);
@@ -1920,9 +1908,9 @@ namespace AlbumMaker
             {
 
             byteFileBuffer = new byte[TAG_LENGTH];
-            byteFileBuffer[0] = Convert.ToByte(Convert.ToChar("I"));		// Start ID3 tag at byte 0
-            byteFileBuffer[1] = Convert.ToByte(Convert.ToChar("D"));
-            byteFileBuffer[2] = Convert.ToByte(Convert.ToChar("3"));
+            byteFileBuffer[0] = (byte)'I';		// Start ID3 tag at byte 0
+            byteFileBuffer[1] = (byte)'D';
+            byteFileBuffer[2] = (byte)'3';
             byteFileBuffer[3] = 3;	// Version
             byteFileBuffer[4] = 0;	// Subversion
             int iImageSize = 0;
@@ -2044,14 +2032,12 @@ namespace AlbumMaker
 			byteFileBuffer = new byte[iFileCount];
 			for (int i = 0; i < byteFileBuffer.Length; i++)
 			{
-				char x = Convert.ToChar(" ");
-				byteFileBuffer[i] = Convert.ToByte(x); //convert to the fileas a char
+				byteFileBuffer[i] = (byte)' ';
 			}
-			string z = albSourceTracks.Tracks.Count.ToString();
-			for (int i = 0; i < z.Length; i++)
+			string strCount = albSourceTracks.Tracks.Count.ToString();
+			for (int i = 0; i < strCount.Length; i++)
 			{
-				char x = Convert.ToChar(albSourceTracks.Tracks.Count.ToString().Substring(i, 1));
-				byteFileBuffer[i] = Convert.ToByte(x); //convert to the fileas a char
+				byteFileBuffer[i] = Convert.ToByte(strCount[i]);
 			}
 			bw.Write(byteFileBuffer);
 			byteFileBuffer = null;
@@ -2067,9 +2053,8 @@ namespace AlbumMaker
 				chrFileBuffer = new char[iFileNameSpace];
 				for (int i = 0; i < byteFileBuffer.Length; i++)
 				{
-                    char btemp = Convert.ToChar(" ");
-					byteFileBuffer[i] = Convert.ToByte(btemp);
-					chrFileBuffer[i] = btemp;
+					byteFileBuffer[i] = (byte)' ';
+					chrFileBuffer[i] = ' ';
 				}
 				FileInfo fi = new FileInfo(albumFile);
 
@@ -2089,8 +2074,7 @@ namespace AlbumMaker
 
 				for (int j = 0; j < strInput.Length; j++)
 				{
-					char y = Convert.ToChar(strInput.Substring(j, 1));
-					chrFileBuffer[j] = y;
+					chrFileBuffer[j] = strInput[j];
 				}
 				// The offsets count 501 bytes per entry, so the entry is written as its first 501
 				// bytes of UTF-8: the text, then the space padding.
@@ -2099,20 +2083,13 @@ namespace AlbumMaker
 				fi = null;
 			}
 
-			double dTotalLength = 0;
-			for (int i = 0; i < fileSizes.Length; i++)
-			{
-				dTotalLength = dTotalLength + fileSizes[i];
-			}
-
-			FileInfo fileName = new FileInfo(writeFile);
 			for (i2 = 0; i2 < this.albSourceTracks.Tracks.Count; i2++)
 			{
 				iByteChunk = Form1.iByteChunk;
 				string albumFile = this.albSourceTracks.Tracks[i2].TrackFullName;
 				if (this.listBoxSourceTracks.Items.Count > 0)
 				{
-					this.listBoxSourceTracks.SelectedIndex = (int)i2;
+					this.listBoxSourceTracks.SelectedIndex = i2;
 				}
 				FileStream fsRead = new FileStream(albumFile, FileMode.Open, FileAccess.Read);
 				BinaryReader binReader = new BinaryReader(fsRead);
@@ -2140,7 +2117,6 @@ namespace AlbumMaker
 					{
 						iByteChunk = iBytesLeft;
 					}
-					byteFileBuffer = new byte[iByteChunk];
 					byteFileBuffer = binReader.ReadBytes(iByteChunk);
 					try
 					{
@@ -2418,8 +2394,7 @@ namespace AlbumMaker
 				string[] datalist = null;
 				if (File.Exists(s))
 				{
-					string[] one = {s};
-					datalist = one;
+					datalist = new string[] { s };
 				}
 				if (Directory.Exists(s))
 				{
@@ -2434,7 +2409,6 @@ namespace AlbumMaker
 						{
 							Album.TracksRow tr = albSourceTracks.Tracks.NewTracksRow();
 
-							string[] strTrack = trackFile.Name.Split(Convert.ToChar("."));
 							tr.TrackName = trackFile.Name;
 							tr.TrackFullName = trackFile.FullName;
 							tr.TrackLength = trackFile.Length;
@@ -2555,11 +2529,11 @@ namespace AlbumMaker
 				strAutoFolder = Convert.ToString(Directory.GetParent(albumFile));
 				strAutoFolder = clean_folder(strAutoFolder);
 
-				string[] arrPath = strAutoFolder.Split(Convert.ToChar("\\"), Path.DirectorySeparatorChar);
+				string[] arrPath = strAutoFolder.Split('\\', Path.DirectorySeparatorChar);
 				// The album name is the first track's parent folder name.
 				this.strAutoAlbum = arrPath[arrPath.Length - 1];
 
-				string[] strTrack = albumFile.Split(Convert.ToChar("\\"), Path.DirectorySeparatorChar);
+				string[] strTrack = albumFile.Split('\\', Path.DirectorySeparatorChar);
 				this.strAutoArtist = strTrack[strTrack.Length - 1].Trim();
 				
 		            string strMyDelimiter = Delimiter.GetDelimiter(strAutoArtist);
@@ -2644,7 +2618,6 @@ namespace AlbumMaker
 		/// </summary>
 		private string clean_folder(string strFolder)
 		{
-			strFolder = strFolder;
 			if (strFolder.Substring(strFolder.Length - 1, 1) == "\\")
 			{
 				strFolder = strFolder.Substring(0, strFolder.Length - 1);
@@ -2875,7 +2848,7 @@ namespace AlbumMaker
 				{
 					this.strunAutoFolder = folder;
 				}
-				string[] strTrack = this.strunreadPath.Split(Convert.ToChar("\\"), Path.DirectorySeparatorChar);
+				string[] strTrack = this.strunreadPath.Split('\\', Path.DirectorySeparatorChar);
 				strunAutoArtist = strTrack[strTrack.Length - 1];
                 strunAutoArtist = TrimStringFromString.TrimFrom(strunAutoArtist, strPrefix, false);
 
@@ -3212,7 +3185,7 @@ namespace AlbumMaker
         private void lstunSource_DragDrop(object sender, DragEventArgs e)
         {
             string[] strSourceFile = (string[])e.Data.GetData(DataFormats.FileDrop);			
-            Add_UnSource_File(strSourceFile[0].ToString());
+            Add_UnSource_File(strSourceFile[0]);
         }
 
         private void urlHome_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

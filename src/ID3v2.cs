@@ -25,10 +25,10 @@ namespace AlbumMaker
 			{
 				// The size is synchsafe: four 7-bit bytes, each weighted by 128, not 256. Example:
 				// bytes 00 00 02 01 give 2*128+1 = 257, plus the 10-byte header = 267.
-				int size = (int)data[6]*128*128*128;
-				size+=(int)data[7]*128*128;
-				size+=(int)data[8]*128;
-				size+=(int)data[9];
+				int size = data[6]*128*128*128;
+				size+=data[7]*128*128;
+				size+=data[8]*128;
+				size+=data[9];
 				nID3v2Length = size+10;
 			} 
 			return nID3v2Length;
@@ -42,10 +42,10 @@ namespace AlbumMaker
 			if (byteLength.Length==4)
 			{
 				
-				nLength = (int)byteLength[0]*256*256*256;
-				nLength+= (int)byteLength[1]*256*256;
-				nLength+= (int)byteLength[2]*256;
-				nLength+= (int)byteLength[3];
+				nLength = byteLength[0]*256*256*256;
+				nLength+= byteLength[1]*256*256;
+				nLength+= byteLength[2]*256;
+				nLength+= byteLength[3];
 				
 			}
 			return nLength;

@@ -24,11 +24,11 @@ namespace AlbumMaker
             {
                 //The next four bytes are the size of the tag - seperated by a bit
                 //To find the actual size, we multiply by power of 2 by bit
-                int size = (int)ID3v2[6] * 128 * 128 * 128;
-                size = size + (int)ID3v2[7] * 128 * 128;
-                size = size + (int)ID3v2[8] * 128;
+                int size = ID3v2[6] * 128 * 128 * 128;
+                size = size + ID3v2[7] * 128 * 128;
+                size = size + ID3v2[8] * 128;
                 // Each size byte carries seven bits, e.g. bytes 0,0,2,1 give 2*128+1 = 257.
-                size = size + (int)ID3v2[9];
+                size = size + ID3v2[9];
 
                 //increase by ten for the header
                 length = size + 10;

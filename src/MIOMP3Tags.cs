@@ -55,7 +55,7 @@ namespace AlbumMaker
             // 4 byte head
             for (int i = 0; i < 4; i++)
             {
-                tag_writer_Image[i] = Convert.ToByte(Convert.ToChar(TAG_IMAGE.Substring(i, 1)));
+                tag_writer_Image[i] = Convert.ToByte(TAG_IMAGE[i]);
             }
 
             // 4 byte, 32 bit full length (not these first 10 bytes)
@@ -70,7 +70,7 @@ namespace AlbumMaker
             // mime type
             for (int i = 0; i < strMIMEType.Length; i++)
             {
-                tag_writer_Image[i + TAG_LENGTH + TAG_IMAGE_MIMETYPE_PAD] = Convert.ToByte(Convert.ToChar(strMIMEType.Substring(i, 1)));
+                tag_writer_Image[i + TAG_LENGTH + TAG_IMAGE_MIMETYPE_PAD] = Convert.ToByte(strMIMEType[i]);
             }
             // album cover image type
             tag_writer_Image[TAG_LENGTH + TAG_IMAGE_MIMETYPE_PAD + strMIMEType.Length + TAG_IMAGE_DESCRIPTION_PAD] = Convert.ToByte(imagetype);
@@ -80,10 +80,9 @@ namespace AlbumMaker
             try
             {
                 BinaryReader br = new BinaryReader(filestream);
-                byte[] bImageBytes = new byte[intImageBytes];
                 // ReadBytes may return fewer bytes than asked if the file shrank, and the copy loop
                 // below would then index past its end.
-                bImageBytes = br.ReadBytes(Convert.ToInt32(intImageBytes));
+                byte[] bImageBytes = br.ReadBytes(intImageBytes);
 
                 for (int i = 0; i < intImageBytes; i++)
                 {
@@ -105,19 +104,13 @@ namespace AlbumMaker
         public static byte[] tag_writer(string strTagHead, string strTag, int tagpad, bool useASCIITags)
         {
 
-            char[] inchar = new char[strTag.Length];
-            for (int i = 0; i < strTag.Length; i++)
-            {
-                inchar[i] = Convert.ToChar(strTag.Substring(i, 1));
-            }
             // ISO-8859-1, as the frame's encoding byte 0 declares.
             Encoding encoding = Encoding.GetEncoding("ISO-8859-1");
-            encoding.GetByteCount(strTag);
             byte[] tag_Frame = new byte[TAG_LENGTH + tagpad];
 
             for (int i = 0; i < 4; i++)
             {
-                tag_Frame[i] = Convert.ToByte(Convert.ToChar(strTagHead.Substring(i, 1)));
+                tag_Frame[i] = Convert.ToByte(strTagHead[i]);
             }
 
             //size of the text in bytes plus the padding
@@ -164,7 +157,7 @@ namespace AlbumMaker
             char[] inchar = new char[intsizeoftag];
             for (int i = 0; i < strTag.Length; i++)
             {
-                inchar[i] = Convert.ToChar(strTag.Substring(i, 1));
+                inchar[i] = strTag[i];
             }
             byte[] out_tag_text = encoding.GetBytes(strTag);
 
@@ -185,7 +178,7 @@ namespace AlbumMaker
 
             for (int i = 0; i < 4; i++)
             {
-                tag_Frame[i] = Convert.ToByte(Convert.ToChar(strTagHead.Substring(i, 1)));
+                tag_Frame[i] = Convert.ToByte(strTagHead[i]);
             }
 
             // The two counted extra bytes are the zero bytes between the header and the URL.
@@ -196,7 +189,7 @@ namespace AlbumMaker
 
             for (int i = 0; i < strTag.Length; i++)
             {
-                tag_Frame[i + TAG_LENGTH + TAG_HTTP_PAD] = Convert.ToByte(Convert.ToChar(strTag.Substring(i, 1)));
+                tag_Frame[i + TAG_LENGTH + TAG_HTTP_PAD] = Convert.ToByte(strTag[i]);
             }
 
             return tag_Frame;

@@ -1212,7 +1212,7 @@ namespace AlbumMaker
                         arrSwitch.Add(args[iA]);
                         // Switches of the form name=value go to parse_Switch. Only -script and
                         // -artist are recognised as bare flags.
-                        string[] strSplitSwitch = args[iA].Split(System.Convert.ToChar("="));
+                        string[] strSplitSwitch = args[iA].Split('=');
 
                         
                         if (strSplitSwitch.Length > 1)
@@ -1275,10 +1275,10 @@ namespace AlbumMaker
 
 			else
 			{
-                string strCommand = args[0].ToString();
+                string strCommand = args[0];
                 // "-sendto" copies the program's shortcut into the user's SendTo folder and exits
                 // without showing the form.
-                if (args[0].ToString().ToLower().StartsWith("-sendto"))
+                if (strCommand.ToLower().StartsWith("-sendto"))
                 {
                     string strFilename = "MP3AlbumMaker.lnk";
 
@@ -1352,9 +1352,8 @@ namespace AlbumMaker
         /// <summary>
         /// Inputs are all files or all folders; a mix of the two exits without packing.
         /// </summary>
-        private void handle_Non_Scripting(System.Collections.ArrayList _arrInputs)
+        private void handle_Non_Scripting(System.Collections.ArrayList arrInput)
         {
-            System.Collections.ArrayList arrInput = _arrInputs;
             bool IsDir = false;
             bool IsFile = false;
 
@@ -1449,7 +1448,6 @@ namespace AlbumMaker
 
                 System.Environment.Exit(123);
             }
-            string strLine = string.Empty;
             swLog = new System.IO.StreamWriter(strFullPath, true);
 
             if (System.IO.File.Exists(strScriptedIn))
@@ -1698,13 +1696,11 @@ namespace AlbumMaker
             System.Environment.Exit(0);
         }
 
-        private void parse_Switch(string [] _strSplitSwitch)
+        private void parse_Switch(string [] strSplitSwitch)
         {
-            string[] strSplitSwitch = _strSplitSwitch;
-
-            // Interning lets the switch match the constant labels. Only the text after the first
-            // '=' is used, so a value that itself contains '=' is cut at that point.
-            switch (string.Intern(strSplitSwitch[0]))
+            // Only the text after the first '=' is used, so a value that itself contains '=' is cut
+            // at that point.
+            switch (strSplitSwitch[0])
             {
                 case strListSwitch:
                        bList = true;   
@@ -1736,7 +1732,7 @@ namespace AlbumMaker
         
         
         //BEGIN Pack function - Joins MP3 files together with a tag containing album title and artist
-        private void file_Join(string dest_File, System.Windows.Forms.ProgressBar pbFiles)
+        private void file_Join(string filePath, System.Windows.Forms.ProgressBar pbFiles)
 		{
             if (this.pbTotal != null)
             {
@@ -1748,8 +1744,6 @@ namespace AlbumMaker
             foreach (Album.TracksRow trow in this.albSourceTracks.Tracks)
             { dAlbumTotal += trow.TrackLength; }
 
-
-			String filePath = dest_File;
 			int iFileLength;
 			int iByteSize = iByteChunk;
             // as you must prepare the output file up front - overwrite it
@@ -1764,14 +1758,14 @@ namespace AlbumMaker
             {
 			byteFileBuffer = new byte[10];
 			//Write ID3 version tag to begining of file
-			byteFileBuffer[0] = System.Convert.ToByte(System.Convert.ToChar("I"));
-			byteFileBuffer[1] = System.Convert.ToByte(System.Convert.ToChar("D"));
-			byteFileBuffer[2] = System.Convert.ToByte(System.Convert.ToChar("3"));
+			byteFileBuffer[0] = (byte)'I';
+			byteFileBuffer[1] = (byte)'D';
+			byteFileBuffer[2] = (byte)'3';
 			// Tag major version 3, so readers parse the frames as ID3v2.3.
-			byteFileBuffer[3] = System.Convert.ToByte(3);
+			byteFileBuffer[3] = 3;
 
             // Revision byte. Byte 5 (flags) is left at zero by the array initialiser.
-            byteFileBuffer[4] = System.Convert.ToByte(0); //Blank without this an MP3 player wont accept the file
+            byteFileBuffer[4] = 0; //Blank without this an MP3 player wont accept the file
 			int iTagFrameLength = 0;
 
 
@@ -1860,7 +1854,7 @@ namespace AlbumMaker
             if (byteBlankFrame == null)
             { throw new InvalidDataException("The first track has no MP3 frame header that can be read."); }
             int iLength = iBlankRepeat * byteBlankFrame.Length;
-			int iA = 0, iB = 0;
+			int iA = 0;
 			byteFileBuffer = new byte[iLength];
             
             int iLengthVBR = 0;
@@ -1908,16 +1902,14 @@ namespace AlbumMaker
 			byteFileBuffer = new byte[iFileCount]; 
 			for (int iI = 0; iI < byteFileBuffer.Length ; iI++)
 			{ 
-				char chrSpace = System.Convert.ToChar(" ");        
-				byteFileBuffer[iI] = System.Convert.ToByte(chrSpace);        
+				byteFileBuffer[iI] = (byte)' ';
             }
 
             string strCount = albSourceTracks.Tracks.Count.ToString();
             //write file count to output files
             for(int iI = 0; iI < strCount.Length; iI++)
             {
-                char chrIndex = System.Convert.ToChar(albSourceTracks.Tracks.Count.ToString().Substring(iI, 1));
-                byteFileBuffer[iI] = System.Convert.ToByte(chrIndex);
+                byteFileBuffer[iI] = System.Convert.ToByte(strCount[iI]);
             }
 
             binWriter.Write(byteFileBuffer);
@@ -1940,9 +1932,8 @@ namespace AlbumMaker
                 //preset arrays with blanks
                 for (int iIndex = 0; iIndex < byteFileBuffer.Length; iIndex++)
                 { 
-                    char chrSpace = System.Convert.ToChar(" ");        
-                    byteFileBuffer[iIndex] = System.Convert.ToByte(chrSpace);
-                    chrFileBuffer[iIndex] = chrSpace;      
+                    byteFileBuffer[iIndex] = (byte)' ';
+                    chrFileBuffer[iIndex] = ' ';
                 }
 
                
@@ -1964,8 +1955,7 @@ namespace AlbumMaker
                 string strTagString = fileSizes[iI].ToString(MyNfi) + "[][]" + dOffset.ToString(MyNfi) + "[][]" + finInfo.Name;
                 for(int iIndex = 0; iIndex < strTagString.Length; iIndex++)
                 {
-                    char chrIndex = System.Convert.ToChar(strTagString.Substring(iIndex, 1));
-                    chrFileBuffer[iIndex] = chrIndex;
+                    chrFileBuffer[iIndex] = strTagString[iIndex];
                 }
                 
                 // The offsets above count 501 bytes per entry, so the entry is written as its first
@@ -1975,14 +1965,6 @@ namespace AlbumMaker
                 
                 finInfo = null;
             }
-
-            double dTotalSize = 0;
-            for (int i = 0; i < fileSizes.Length; i++)
-            {
-                dTotalSize += fileSizes[i];
-            }
-            FileInfo finInfo2 = new FileInfo(filePath);
-
 
             for (int iIndex = 0; iIndex < albSourceTracks.Tracks.Count; iIndex++)
             {
@@ -2025,8 +2007,6 @@ namespace AlbumMaker
 
                     if (iByteSize > iLengthRemains)
                     { iByteSize = iLengthRemains; }
-                    byteFileBuffer = new byte[iByteSize];
-
                     byteFileBuffer = binReader.ReadBytes(iByteSize);
                     try
                     {
@@ -2128,7 +2108,7 @@ namespace AlbumMaker
             // creating the output first would truncate that source.
             for (int iA = 0; iA < albSourceTracks.Tracks.Count; iA++)
             {
-                string strFullName = albSourceTracks.Tracks[iA].TrackFullName as string;
+                string strFullName = albSourceTracks.Tracks[iA].TrackFullName;
                 if (this.strwritePath != null && strFullName.ToLower() == this.strwritePath.ToLower())
                 {
                     bOverwrite = true;
@@ -2300,9 +2280,7 @@ namespace AlbumMaker
 
                 if (File.Exists(strPath))
                 {
-                    string[] stringarray = new string[1];
-                    stringarray[0] = strPath;
-                    arrPath = stringarray;
+                    arrPath = new string[] { strPath };
                 }
                 if (System.IO.Directory.Exists(strPath))
                 {
@@ -2322,7 +2300,6 @@ namespace AlbumMaker
                         {
 
                             AlbumMaker.Album.TracksRow trow = albSourceTracks.Tracks.NewTracksRow();
-                            string FileName = fin.Name;
                             trow.TrackName = fin.Name;
                             trow.TrackFullName = fin.FullName;
                             trow.TrackLength = fin.Length;
@@ -2429,7 +2406,7 @@ namespace AlbumMaker
                 
                 if (valid)
                 {
-                    dCurrentBitrate = System.Convert.ToDouble(head.intBitRate);
+                    dCurrentBitrate = head.intBitRate;
                     
                     if(head.hasVBR)
                     {this.lblBitrate.Text = strBitrateLabel + " VBR"; }
@@ -2444,11 +2421,11 @@ namespace AlbumMaker
                 strAutoFolder = System.Convert.ToString(System.IO.Directory.GetParent(Item) );
                  strAutoFolder = this.Clean_Folder(strAutoFolder);
 				//make album
-                string[] arrPath = strAutoFolder.Split(System.Convert.ToChar("\\"), Path.DirectorySeparatorChar);
+                string[] arrPath = strAutoFolder.Split('\\', Path.DirectorySeparatorChar);
                 strAutoAlbum = arrPath[arrPath.Length - 1];
 
                 //make artist
-				string[] strArtist = Item.Split(System.Convert.ToChar("\\"), Path.DirectorySeparatorChar);
+				string[] strArtist = Item.Split('\\', Path.DirectorySeparatorChar);
                 strAutoArtist = strArtist[strArtist.Length -1].Trim();
 				// The artist is the file name up to the first delimiter. Assuming " - " is the
 				// delimiter, "Abba - Song.mp3" gives "Abba".
@@ -2736,7 +2713,7 @@ namespace AlbumMaker
                 if (string.IsNullOrEmpty(strunAutoFolder)) { strunAutoFolder = strSource; }
 
                
-                string[] arrSource = this.strunreadPath.Split(System.Convert.ToChar(@"\"), Path.DirectorySeparatorChar);
+                string[] arrSource = this.strunreadPath.Split('\\', Path.DirectorySeparatorChar);
 
                 strunAutoArtist = arrSource[arrSource.Length - 1];
                 strunAutoArtist = TrimStringFromString.TrimFrom(strunAutoArtist, miosettings.strPrefixCALTEVIA, false);
@@ -3058,7 +3035,7 @@ namespace AlbumMaker
         private void lstunSource_DragDrop(object sender, DragEventArgs e)
         {
             string[] arrdrop = (string[])e.Data.GetData(System.Windows.Forms.DataFormats.FileDrop);
-            Add_UnSource_File(arrdrop[0].ToString());
+            Add_UnSource_File(arrdrop[0]);
         }
 
         #region menu code
@@ -3338,7 +3315,7 @@ namespace AlbumMaker
         DataRow dr = inputTable.NewRow();
         // Inserts a copy of the row next to it and removes the original. Which neighbour it lands
         // beside depends on movedown.
-        dr.ItemArray = ((DataRow)inputTable.Rows[index]).ItemArray.Clone() as object[];
+        dr.ItemArray = (object[])inputTable.Rows[index].ItemArray.Clone();
         
         inputTable.Rows.InsertAt(dr, direction);
         inputTable.Rows.Remove(inputTable.Rows[(index)]);
@@ -3353,7 +3330,7 @@ namespace AlbumMaker
     {
         if (index != inputTable.Rows.Count - 1 && index > -1 && inputTable.Rows.Count > 0)
         {
-           inputTable.Rows.Add((object[])inputTable.Rows[index+1].ItemArray);
+           inputTable.Rows.Add(inputTable.Rows[index+1].ItemArray);
            inputTable.Rows.RemoveAt(index+1);
            
            
@@ -3376,7 +3353,7 @@ namespace AlbumMaker
     {
         if (index > 0 && inputTable.Rows.Count > 0)
         {
-            inputTable.Rows.Add((object[])inputTable.Rows[index].ItemArray);
+            inputTable.Rows.Add(inputTable.Rows[index].ItemArray);
            
             inputTable.Rows.RemoveAt(index);
             index--;
