@@ -361,17 +361,17 @@ namespace AlbumMaker
 								iReadBitrate = iT;
 							}
 						}
-						int it1;
+						int iBlankLength;
 						if (iReadBitrate != -1)
 						{
-							it1 = iBlankFileLengths[iReadBitrate];
+							iBlankLength = iBlankFileLengths[iReadBitrate];
 						}
 						else
 						{
-							it1 = 12222;
+							iBlankLength = 12222;
 						}
 
-						iPos = it1 - 3;
+						iPos = iBlankLength - 3;
 					}
 				}
 				MP3Header mpObj = new MP3Header();
@@ -399,12 +399,12 @@ namespace AlbumMaker
 
 			int iX = 0;
 
-			string strLocBufferx = "";
+			string strTrackCount = "";
 
 
 			for (iX = 0; iX < byHead.Length; ++iX)
 			{
-				strLocBufferx += System.Convert.ToChar(byHead[iX]);
+				strTrackCount += System.Convert.ToChar(byHead[iX]);
 			}
 
 			int iNoOfTracks = 0;
@@ -413,20 +413,20 @@ namespace AlbumMaker
 			bool bErrorSeg = false;
 			try
 			{
-				strLocBufferx = strLocBufferx.Trim();
+				strTrackCount = strTrackCount.Trim();
 
 				bool bNumber = true;
-				for (int iQ = 0; iQ < strLocBufferx.Length; ++iQ)
+				for (int iQ = 0; iQ < strTrackCount.Length; ++iQ)
 				{
-					bool bDigit = char.IsNumber(strLocBufferx.Trim(), iQ);
+					bool bDigit = char.IsNumber(strTrackCount.Trim(), iQ);
 					if (bDigit == false)
 					{
 						bNumber = false;
 					}
 				}
-				if (bNumber && (strLocBufferx.Length != 0) && strLocBufferx.Length < 6)
+				if (bNumber && (strTrackCount.Length != 0) && strTrackCount.Length < 6)
 				{
-					iNoOfTracks = int.Parse(strLocBufferx.Trim());
+					iNoOfTracks = int.Parse(strTrackCount.Trim());
 				}
 				else
 				{
@@ -493,21 +493,21 @@ namespace AlbumMaker
 
 				try
 				{
-					string stryy = strFileDetails[0];
+					string strLength = strFileDetails[0];
 					int ix = -1;
-					if (stryy.IndexOf(",") > -1)
+					if (strLength.IndexOf(",") > -1)
 					{
 						//Replace , with . by default
-						stryy = stryy.Replace(",", ".");
+						strLength = strLength.Replace(",", ".");
 					}
-					ix = stryy.LastIndexOf(".");
+					ix = strLength.LastIndexOf(".");
 					int iDPx = 0;
-					string strFileLocal = stryy;
+					string strFileLocal = strLength;
 
 					if (ix != -1)
 					{
-						iDPx = stryy.Length - ix - 1;
-						strFileLocal = stryy.Remove(ix, 1);
+						iDPx = strLength.Length - ix - 1;
+						strFileLocal = strLength.Remove(ix, 1);
 					}
 
 					if (iDPx < 4)
@@ -666,10 +666,10 @@ namespace AlbumMaker
 
 					fs = null;
 					bw = null;
-					double iTemp = dTotal / dPVal * 100;
+					double dAlbPct = dTotal / dPVal * 100;
 					if (pbCopy != null)
 					{
-						pbCopy.Value = (int)iTemp;
+						pbCopy.Value = (int)dAlbPct;
 					}
 					if (pbFile != null)
 					{
