@@ -34,7 +34,7 @@ namespace AlbumMaker
         /// </summary>
         const int iBlankRepeat = 10;
         /// <summary>
-        /// When set, tag text uses the ANSI code page instead of UTF-8.
+        /// When set, tag text uses the ANSI code page instead of ISO-8859-1.
         /// </summary>
         bool useASCIITags = false;
         string strPrefix = "(audio) ";
